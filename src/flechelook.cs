@@ -1,0 +1,48 @@
+using UnityEngine;
+using System.Linq;
+
+public class flechelook : MonoBehaviour {
+
+    public RectTransform rec;
+    public UnityEngine.UI.Image          img;
+    public string na;
+    public  bool check_boss;
+    public bool look_all;
+	// Use this for initialization
+	void Start () {
+        rec = gameObject.GetComponent<RectTransform>();
+        img = gameObject.GetComponent<UnityEngine.UI.Image>();
+
+        if (look_all) {
+            InvokeRepeating("check", .5f, .5f);
+        }
+	}
+
+    void check() {
+        easy.me.objend = easy.me.proche(GameObject.FindGameObjectsWithTag("Finish").ToList(), easy.me.iam.transform.position);
+        na            = easy.me.objend.name;
+    }
+
+
+	// Update is called once per frame
+	void LateUpdate ()
+	{
+	    if (easy.me.objend && easy.me.iam != null)
+	    {
+	        Vector3 start = rec.eulerAngles;
+
+	        Vector3 screenPoint = easy.me.objend.transform.position;
+	        Vector3 onScreen    = Camera.main.gameObject.transform.InverseTransformPoint(screenPoint);
+	        var     nv          = Mathf.Atan2(onScreen.x, onScreen.z) * Mathf.Rad2Deg;
+	        start.z    = -nv;
+	        rec.eulerAngles = start;
+	        
+
+	        img.enabled = true;
+	    }
+	    else
+	    {
+	        img.enabled = false;
+	    }
+	}
+}
