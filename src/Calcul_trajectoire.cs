@@ -60,9 +60,9 @@ public class Calcul_trajectoire : MonoBehaviour
 				this._hitObject = raycastHit.collider;
 				num++;
 				this.segments[i] = this.segments[i - 1] + vector.normalized * raycastHit.distance;
-				// Points are kept only once the hit count reaches Max_Collide. With 0, every point
-				// except the start is drawn.
-				if (num >= this.Max_Collide)
+				// Points are kept while the hit count has not passed Max_Collide. With 0, the path is
+				// drawn from the player up to the first hit.
+				if (num <= this.Max_Collide)
 				{
 					list.Add(this.segments[i]);
 				}
@@ -74,7 +74,7 @@ public class Calcul_trajectoire : MonoBehaviour
 			else
 			{
 				this.segments[i] = this.segments[i - 1] + vector * d;
-				if (num >= this.Max_Collide)
+				if (num <= this.Max_Collide)
 				{
 					list.Add(this.segments[i]);
 				}

@@ -49,6 +49,8 @@ public class DiskPlayer : MonoBehaviour
 		this.ball.follow = null;
 		this.ball.direction = base.transform.forward;
 		this.ball.boost = 1.2f;
+		this.ball.follower = true;
+		this.ball.simulatePath();
 	}
 
 	public void after()

@@ -1,0 +1,54 @@
+// The disk throw scene, as Unity's scene file would hold it: two players facing each other and the disk.
+using UnityEngine;
+using UnityEngine.Events;
+
+public static class DiskScene
+{
+    public static DiskPlayer Player(string name, Vector3 at, bool bot)
+    {
+        var go = new GameObject(name);
+        go.tag = bot ? "GameController" : "Player";
+        go.transform.position = at;
+        go.transform.LookAt(new Vector3(0, at.y, 0));
+        go.AddComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+        go.GetComponent<BoxCollider>().isTrigger = true;
+        var follower = new GameObject("follower");
+        follower.transform.SetParent(go.transform);
+        follower.transform.localPosition = new Vector3(0, 1, 1);
+        var p = go.AddComponent<DiskPlayer>();
+        p.ibot = bot;
+        p.follower = follower.transform;
+        return p;
+    }
+
+    public static void Build()
+    {
+        var human = Player("Human", new Vector3(0, 0, -6), false);
+        var bot = Player("Bot", new Vector3(0, 0, 6), true);
+        human.botTarget = bot.transform;
+        bot.botTarget = human.transform;
+
+        var disk = new GameObject("Disk");
+        disk.tag = "Loot";
+        disk.transform.position = new Vector3(0, 1, 5);
+        disk.AddComponent<Rigidbody>().useGravity = false;
+        disk.AddComponent<SphereCollider>().isTrigger = true;
+        var ball = disk.AddComponent<Ballon>();
+        var ahead = new GameObject("lookat");
+        ahead.transform.SetParent(disk.transform);
+        ahead.transform.localPosition = new Vector3(0, 0, 10);
+        ball.lookat = ahead.transform;
+        ball.speed = 500;
+        ball.ready = true;
+        ball.b1 = human.GetComponent<Collider>();
+        ball.b2 = bot.GetComponent<Collider>();
+        ball.action_shoot = new UnityEvent();
+        ball.action_resest = new UnityEvent();
+
+        var line = human.gameObject.AddComponent<LineRenderer>();
+        var path = human.gameObject.AddComponent<Calcul_trajectoire>();
+        path.ball = ball;
+        path.sightLine = line;
+        path.Strength = 500;
+    }
+}

@@ -1,0 +1,55 @@
+// The start: builds the named scene, as Unity's scene files would, and runs the stand-in's frame loop.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        string scene = args.Length > 0 ? args[0] : "disk";
+        float seconds = 10;
+        int first = 1;
+        if (args.Length > 1 && float.TryParse(args[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) first = 2;
+        else seconds = 10;
+        var inputs = args.Skip(first).ToArray();
+        Scenes.Load(scene);
+        Hold(inputs);
+        bool tap = inputs.Contains("tap");
+        const float dt = 1f / 60f;
+        for (int frame = 1; frame * dt <= seconds + 1e-4f; frame++)
+        {
+            float t = Time.time;
+            if (tap && t % 1f < dt / 2) Input.SetMouseButton(0, true);
+            if (tap && Math.Abs(t % 1f - 0.5f) < dt / 2) Input.SetMouseButton(0, false);
+            Engine.Step(dt);
+            if (frame % 60 == 0) ShowScreen(Time.time);
+        }
+    }
+
+    // Each input is held for the whole run, as a finger would: a name holds that ETC button, Name=value sets that axis.
+    public static void Hold(string[] inputs)
+    {
+        foreach (var i in inputs.Where(i => i != "tap"))
+        {
+            var kv = i.Split('=');
+            if (kv.Length == 2)
+            {
+                float v = float.Parse(kv[1], CultureInfo.InvariantCulture);
+                Input.SetAxis(kv[0], v);
+                ETCInput.SetAxis(kv[0], v);
+            }
+            else ETCInput.SetButton(i, true);
+        }
+    }
+
+    // What the screen shows: the text of the visible Text components.
+    public static void ShowScreen(float t)
+    {
+        var texts = UnityEngine.Object.FindObjectsOfType<Text>().Where(x => x.enabled && !string.IsNullOrEmpty(x.text)).Select(x => x.name + ": " + x.text);
+        Console.WriteLine("[" + Math.Round(t) + "s] " + string.Join(" | ", texts));
+    }
+}

@@ -1,0 +1,6 @@
+// Stand-in for the WaypointProgressTracker component (no member is used).
+using UnityEngine;
+
+public class WaypointProgressTracker : MonoBehaviour
+{
+}

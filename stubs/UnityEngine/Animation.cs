@@ -1,0 +1,114 @@
+// Stand-in for UnityEngine's Animator, AnimatorStateInfo, controllers, AnimationClip and legacy Animation (state bookkeeping, no skinning).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class RuntimeAnimatorController : Object
+    {
+        public string defaultState = "Idle";
+        public Dictionary<string, string> triggers = new Dictionary<string, string>();
+        public Dictionary<string, float> lengths = new Dictionary<string, float>();
+    }
+
+    public class AnimatorOverrideController : RuntimeAnimatorController
+    {
+        public RuntimeAnimatorController runtimeAnimatorController;
+        Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
+
+        public AnimationClip this[string name]
+        {
+            get { AnimationClip c; clips.TryGetValue(name, out c); return c; }
+            set { clips[name] = value; }
+        }
+    }
+
+    public sealed class AnimationClip : Object
+    {
+    }
+
+    public struct AnimatorStateInfo
+    {
+        string full;
+        float time;
+
+        internal AnimatorStateInfo(string full, float time) { this.full = full; this.time = time; }
+
+        public float normalizedTime { get { return time; } }
+        public int shortNameHash { get { return Animator.StringToHash(full.Substring(full.LastIndexOf('.') + 1)); } }
+
+        public bool IsName(string name)
+        {
+            return name == full || name == full.Substring(full.LastIndexOf('.') + 1) || "Base Layer." + name == full;
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        const string Layer = "Base Layer.";
+        public RuntimeAnimatorController runtimeAnimatorController;
+        [NonSerialized] string state;
+        [NonSerialized] float time;
+        [NonSerialized] Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        [NonSerialized] Dictionary<string, float> floats = new Dictionary<string, float>();
+
+        RuntimeAnimatorController Ctl
+        {
+            get
+            {
+                RuntimeAnimatorController c = runtimeAnimatorController;
+                while (c is AnimatorOverrideController) c = ((AnimatorOverrideController)c).runtimeAnimatorController;
+                return c;
+            }
+        }
+
+        string State
+        {
+            get
+            {
+                if (state == null) state = Full(Ctl != null ? Ctl.defaultState : "Idle");
+                return state;
+            }
+        }
+
+        static string Full(string s) { return s.StartsWith(Layer) ? s : Layer + s; }
+
+        public static int StringToHash(string name)
+        {
+            uint h = 2166136261;
+            foreach (char ch in name) { h ^= ch; h *= 16777619; }
+            return (int)h;
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(State, time); }
+
+        public void Play(string stateName) { state = Full(stateName); time = 0; }
+
+        public void SetTrigger(string name)
+        {
+            string s;
+            Play(Ctl != null && Ctl.triggers.TryGetValue(name, out s) ? s : name);
+        }
+
+        public void SetBool(string name, bool value) { bools[name] = value; }
+        public bool GetBool(string name) { bool v; bools.TryGetValue(name, out v); return v; }
+        public void SetFloat(string name, float value) { floats[name] = value; }
+        public float GetFloat(string name) { float v; floats.TryGetValue(name, out v); return v; }
+
+        protected internal override void EngineUpdate(float dt)
+        {
+            string s = State;
+            float len = 1;
+            RuntimeAnimatorController c = Ctl;
+            if (c != null && !c.lengths.TryGetValue(s, out len) && !c.lengths.TryGetValue(s.Substring(Layer.Length), out len)) len = 1;
+            time += dt / len;
+        }
+    }
+
+    public sealed class Animation : Behaviour
+    {
+        public string lastClip;
+
+        public bool Play(string animation) { lastClip = animation; return true; }
+    }
+}
