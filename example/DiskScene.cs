@@ -10,7 +10,7 @@ public static class DiskScene
         go.tag = bot ? "GameController" : "Player";
         go.transform.position = at;
         go.transform.LookAt(new Vector3(0, at.y, 0));
-        go.AddComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+        go.AddComponent<BoxCollider>().size = new Vector3(2, 3, 4);
         go.GetComponent<BoxCollider>().isTrigger = true;
         var follower = new GameObject("follower");
         follower.transform.SetParent(go.transform);

@@ -17,15 +17,16 @@ public static class Program
         else seconds = 10;
         var inputs = args.Skip(first).ToArray();
         Scenes.Load(scene);
+        Debug.echo = false;
         Hold(inputs);
         bool tap = inputs.Contains("tap");
         const float dt = 1f / 60f;
         for (int frame = 1; frame * dt <= seconds + 1e-4f; frame++)
         {
-            float t = Time.time;
-            if (tap && t % 1f < dt / 2) Input.SetMouseButton(0, true);
-            if (tap && Math.Abs(t % 1f - 0.5f) < dt / 2) Input.SetMouseButton(0, false);
+            if (tap && frame % 60 == 1) Input.SetMouseButton(0, true);
+            if (tap && frame % 60 == 31) Input.SetMouseButton(0, false);
             Engine.Step(dt);
+            Log();
             if (frame % 60 == 0) ShowScreen(Time.time);
         }
     }
@@ -43,6 +44,19 @@ public static class Program
                 ETCInput.SetAxis(kv[0], v);
             }
             else ETCInput.SetButton(i, true);
+        }
+    }
+
+    // The console, with repeated lines collapsed as Unity's console does.
+    static int shown, repeats;
+    static void Log()
+    {
+        for (; shown < Debug.history.Count; shown++)
+        {
+            if (shown > 0 && Debug.history[shown] == Debug.history[shown - 1]) { repeats++; continue; }
+            if (repeats > 0) Console.WriteLine("  (x" + (repeats + 1) + ")");
+            repeats = 0;
+            Console.WriteLine(Debug.history[shown]);
         }
     }
 

@@ -250,4 +250,10 @@ public class unit : MonoBehaviour {
     {
         Debug.Log(this.gameObject.name + "iam" + other.gameObject.name);
     }
+
+    public void dead()
+    {
+        easy.me.youwin = true;
+        easy.me.finish("BOSS");
+    }
 }

@@ -15,7 +15,7 @@ public class DiskTests
         var human = Find(false);
         var bot = Find(true);
         var disk = Object.FindObjectOfType<Ballon>();
-        Engine.Run(0.5f);
+        Engine.Run(0.1f);
         Assert.Null(disk.follow);
         Assert.True(bot.trow);
         float before = Vector3.Distance(disk.transform.position, bot.transform.position);

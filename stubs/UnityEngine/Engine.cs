@@ -184,8 +184,7 @@ namespace UnityEngine
         static void Fail(Exception e)
         {
             errors++;
-            var lines = e.ToString().Split('\n');
-            Debug.LogError(string.Join("\n", lines.Take(4)));
+            Debug.LogError(e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n')[0].Trim());
         }
 
         // ---- coroutines ----
@@ -281,7 +280,7 @@ namespace UnityEngine
             bool engine = t.Assembly == typeof(Engine).Assembly;
             for (var k = t; k != null && k != typeof(MonoBehaviour) && k != typeof(Behaviour) && k != typeof(Component) && k != typeof(object); k = k.BaseType)
                 foreach (var f in k.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType) && (engine || f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+                    if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && !typeof(Delegate).IsAssignableFrom(f.FieldType) && (engine || f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
                         yield return f;
         }
 
@@ -307,7 +306,7 @@ namespace UnityEngine
                 foreach (var e in list) copy.Add(CopyValue(e, et, map, depth));
                 return copy;
             }
-            if (v.GetType().IsValueType || depth > 6 || !v.GetType().IsSerializable) return v;
+            if (v.GetType().IsValueType || depth > 6 || (v.GetType().Attributes & TypeAttributes.Serializable) == 0) return v;
             var obj = Activator.CreateInstance(v.GetType(), true);
             CopyFields(v, obj, map, depth + 1);
             return obj;

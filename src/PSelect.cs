@@ -1,0 +1,7 @@
+public enum PSelect
+{
+    nullobj,
+    iam,
+    player,
+    car
+}

@@ -1,0 +1,20 @@
+public enum Paction
+{
+    none,
+    atk,
+    atka,
+    jump,
+    start,
+    Shoot,
+    tacle,
+    lunch,
+    down,
+    touch,
+    SoccerThrow,
+    SoccerTrip,
+    SoccerPassHeavy,
+    SoccerKeeperThrow,
+    CheerJump,
+    HandsUp,
+    dead
+}

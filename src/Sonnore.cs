@@ -1,0 +1,10 @@
+public enum Sonnore
+{
+    nothing,
+    atk,
+    bonus,
+    click,
+    hit,
+    buy,
+    buynot
+}

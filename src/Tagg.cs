@@ -1,0 +1,20 @@
+public enum Tagg
+{
+    _null,
+    none,
+    Untagged,
+    Respawn,
+    Finish,
+    Player,
+    GameController,
+    Goal1,
+    Goal2,
+    but,
+    @out,
+    Ground,
+    Loot,
+    Fast,
+    Easy,
+    Weapon,
+    Stone
+}

@@ -1,0 +1,8 @@
+public enum doEvent
+{
+    none,
+    doatk,
+    dodef,
+    doboost,
+    dobot
+}

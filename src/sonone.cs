@@ -1,0 +1,7 @@
+public enum sonone
+{
+    click,
+    buy,
+    buynot,
+    money
+}
