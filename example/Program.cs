@@ -49,20 +49,27 @@ public static class Program
 
     // The console, with repeated lines collapsed as Unity's console does.
     static int shown, repeats;
+    static string last;
     static void Log()
     {
         for (; shown < Debug.history.Count; shown++)
         {
-            if (shown > 0 && Debug.history[shown] == Debug.history[shown - 1]) { repeats++; continue; }
-            if (repeats > 0) Console.WriteLine("  (x" + (repeats + 1) + ")");
-            repeats = 0;
-            Console.WriteLine(Debug.history[shown]);
+            if (Debug.history[shown] == last) { repeats++; continue; }
+            Flush();
+            Console.WriteLine(last = Debug.history[shown]);
         }
+    }
+    static void Flush()
+    {
+        Flush();
+        last = null;
     }
 
     // What the screen shows: the text of the visible Text components.
     public static void ShowScreen(float t)
     {
+        Flush();
+        last = null;
         var texts = UnityEngine.Object.FindObjectsOfType<Text>().Where(x => x.enabled && !string.IsNullOrEmpty(x.text)).Select(x => x.name + ": " + x.text);
         Console.WriteLine("[" + Math.Round(t) + "s] " + string.Join(" | ", texts));
     }
