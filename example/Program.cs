@@ -61,8 +61,8 @@ public static class Program
     }
     static void Flush()
     {
-        Flush();
-        last = null;
+        if (repeats > 0) Console.WriteLine("  (x" + (repeats + 1) + ")");
+        repeats = 0;
     }
 
     // What the screen shows: the text of the visible Text components.
