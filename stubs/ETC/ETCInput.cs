@@ -57,7 +57,8 @@ public class ETCInput : MonoBehaviour
     public static float GetButtonValue(string buttonName)
     {
         if (GetButton(buttonName)) return 1f;
-        return held.ContainsKey(buttonName) || Deactivated(buttonName) ? 0f : -1f;
+        foreach (ETCButton b in Object.FindObjectsOfType<ETCButton>()) if (b.buttonName == buttonName) return 0f;
+        return held.ContainsKey(buttonName) ? 0f : -1f;
     }
 }
 

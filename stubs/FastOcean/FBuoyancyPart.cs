@@ -17,15 +17,15 @@ namespace FastOcean
             Vector3 pos = transform.position;
             Vector3 d;
             FOcean.instance.GetSurDisplace(pos, out d, grid);
-            float depth = d.y - pos.y;
+            Vector3 r = pos - body.transform.position;
             force = Vector3.zero;
-            if (depth > 0f)
+            if (d.y > 0f)
             {
-                // Buoyancy comes from weight, so there is none without gravity; drag acts either way.
-                if (usingGravity) force = Vector3.up * (buoyancy * Mathf.Clamp01(depth / size));
-                force += Vector3.up * (-damping * body.velocity.y);
+                // Buoyancy comes from weight, so there is none without gravity; drag on the part's own vertical speed acts either way.
+                if (usingGravity) force = Vector3.up * (buoyancy * Mathf.Clamp01(d.y / size));
+                force += Vector3.up * (-damping * (body.velocity + Vector3.Cross(body.angularVelocity, r)).y);
             }
-            torque = Vector3.Cross(pos - body.transform.position, force);
+            torque = Vector3.Cross(r, force);
         }
     }
 }

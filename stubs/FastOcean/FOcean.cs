@@ -1,4 +1,4 @@
-// Stand-in for the water asset's FOcean manager (no rendering: finds grids and gives the surface height).
+// Stand-in for the water asset's FOcean manager (no rendering: finds grids; flat water at each grid's height).
 using UnityEngine;
 
 namespace FastOcean
@@ -26,7 +26,7 @@ namespace FastOcean
         public bool GetSurDisplace(Vector3 worldPoint, out Vector3 d, FOceanGrid grid)
         {
             if (grid == null) { d = Vector3.zero; return false; }
-            d = new Vector3(0f, grid.transform.position.y, 0f);
+            d = new Vector3(0f, grid.transform.position.y - worldPoint.y, 0f);
             return true;
         }
     }
