@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 public class evo : MonoBehaviour
@@ -36,9 +37,30 @@ public class evo : MonoBehaviour
         {
             u.iam = iam;
             u.lvl = lvl;
-            if (Canvas_unit != null && Canvas_info != null) u.create_gui();
+            u.gopos = position;
+            if (lvl == 4 && bigone[iam] == null) u.create_gui();
         }
         return go;
+    }
+
+    // The player's touch: the pointer picks the egg or dino under it, drags it on the field's plane and drops it on release.
+    void Update()
+    {
+        if (Camera.main == null) return;
+        Ray r = Camera.main.ScreenPointToRay(Input.mousePosition);
+        Vector3 p = r.origin - r.direction * (r.origin.z / r.direction.z);
+        if (Input.GetMouseButtonDown(0))
+        {
+            GameObject g = easy.me.proche(GameObject.FindGameObjectsWithTag("Player").ToList(), p);
+            if (g != null && Vector3.Distance(g.transform.position, p) < 1) Select = g;
+        }
+        if (Select == null) return;
+        if (Input.GetMouseButton(0)) Select.transform.position = p;
+        else if (Input.GetMouseButtonUp(0))
+        {
+            Select.SendMessage("drop");
+            Select = null;
+        }
     }
 
     public void chance_loot(Vector3 position)
@@ -49,6 +71,7 @@ public class evo : MonoBehaviour
 
     public void play_sound()
     {
-        if (son_atk != null) son_atk.Play();
+        AudioSource a = GetComponent<AudioSource>();
+        if (a != null) a.Play();
     }
 }
