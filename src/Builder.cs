@@ -115,7 +115,7 @@ public class Builder : MonoBehaviour
 
     // Update is called once per frame
     void Update()
-    {}
+    { if (Input.GetMouseButtonDown(0)) PlaceObject(); }
 
     public Transform canvas_parent;
     public Vector3 canvas_scale = Vector3.one;
