@@ -26,7 +26,7 @@ namespace UnityEngine
             objects.Clear(); invokes.Clear(); routines.Clear(); destroyQueue.Clear();
             holding = 0; accumulator = 0; errors = 0; inFrame = false; FixedStep = null;
             Time.Reset(); Input.Reset(); ETCInput.Reset(); Physics.ResetState(); PlayerPrefs.DeleteAll();
-            SceneManagement.SceneManager.Reset(); Resources.assets.Clear(); Debug.history.Clear();
+            SceneManagement.SceneManager.Reset(); Resources.assets.Clear(); Debug.history.Clear(); EventSystems.EventSystem.pointerOverUI = false;
         }
 
         // Runs a scene builder: components are attached without messages, then every active one wakes.
