@@ -5,5 +5,6 @@ public static partial class ArenaScene
 {
     public static void Build()
     {
+        Interface();
     }
 }
