@@ -74,7 +74,7 @@ public static partial class MenuScene
         var canvas = new GameObject("Canvas");
         canvas.AddComponent<Canvas>();
         var c = canvas.transform;
-        Ui("Title", c, "Sports Party");
+        Ui("Title", c, "Menu");
 
         var link = canvas.AddComponent<LinkUi>();
         link.help = new List<string> { "levels", "characters", "shop" };
