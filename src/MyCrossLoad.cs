@@ -33,7 +33,7 @@ public class MyCrossLoad : MonoBehaviour {
 		if (level == 0) {
 			if (promo != null) {
 				promo.SetActive (true);
-				promo.BroadcastMessage("promo",SendMessageOptions.DontRequireReceiver);
+				promo.BroadcastMessage("Reactive",SendMessageOptions.DontRequireReceiver);
 			}
 		} else if (promo != null) {
 			promo.SetActive(false);
