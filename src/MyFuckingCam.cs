@@ -169,6 +169,7 @@ public class MyFuckingCam : MonoBehaviour
 
         if (fix_pos.z != 0)
             pos.z = fix_pos.z;
+        transform.position = pos;
 
         if (speed_look_at == 0)
             transform.LookAt(target.transform.position + look_offset);
