@@ -59,15 +59,18 @@ public static partial class ArenaScene
 
         var c = new GameObject("Interface").transform;
         c.gameObject.AddComponent<Canvas>();
-        var link = c.gameObject.AddComponent<LinkUi>();
-        link.help = new List<string> { "combo", "shield" };
-        link.all = new List<GameObject>();
-        link.masque = new List<LinkUi.control>();
-        foreach (var s in new[] { "Combo", "Shield" })
+        var link = Object.FindObjectOfType<LinkUi>();
+        if (link == null)
         {
-            var g = MenuScene.Ui(s, c, s + "!");
-            g.SetActive(false);
-            link.masque.Add(new LinkUi.control { list = new List<GameObject> { g } });
+            link = c.gameObject.AddComponent<LinkUi>();
+            link.all = new List<GameObject>();
+            link.masque = new List<LinkUi.control>();
+            foreach (var s in new[] { "Combo", "Shield", "Back" })
+            {
+                var g = MenuScene.Ui(s, c, s + "!");
+                g.SetActive(false);
+                link.masque.Add(new LinkUi.control { list = new List<GameObject> { g } });
+            }
         }
 
         var atk = Play("atk", c, Paction.atk);
@@ -75,7 +78,7 @@ public static partial class ArenaScene
         atk.cost = 5;
         atk.link = 0;
         atk.boost = true;
-        var jump = Play("jump", c, Paction.none);
+        var jump = Play("Jump", c, Paction.none);
         jump.trig = true;
         jump.triggers = new[] { "jump", "CheerJump" };
         jump.action = 1;

@@ -104,7 +104,7 @@ public class MenuTests
         Assert.False(Meca.GetBool("atk"));
 
         Random.InitState(2);
-        Press("jump");
+        Press("Jump");
         Assert.True(Meca.GetCurrentAnimatorStateInfo(0).IsName("jump") || Meca.GetCurrentAnimatorStateInfo(0).IsName("CheerJump"));
         Assert.Equal(1f, Meca.GetFloat("random"));
         Press("cheer");
