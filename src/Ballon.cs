@@ -452,7 +452,7 @@ public class Ballon : MonoBehaviour {
         }
 
         if (Other.tag == "out") {
-            sport.me.resest();
+            sport.me.StartCoroutine("resest");
         }
 
         

@@ -245,6 +245,7 @@ public class sport : MonoBehaviour
 
         }
         controler.lookme(tt.gameObject);
+        ball.lookat = tt;
 
         ball.velo = controler.transform.forward * 3;
         ball.Shoot();
