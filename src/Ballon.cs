@@ -95,7 +95,7 @@ public class Ballon : MonoBehaviour {
     public void simulatePath()
     {
         float dis = Vector3.Distance(transform.position, lookat.position);
-        segmentCount = (int)(dis*2);
+        segmentCount = (int)(dis*2) + 1;
 
         if (debug)
         {

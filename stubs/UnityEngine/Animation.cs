@@ -9,6 +9,7 @@ namespace UnityEngine
         public string defaultState = "Idle";
         public Dictionary<string, string> triggers = new Dictionary<string, string>();
         public Dictionary<string, float> lengths = new Dictionary<string, float>();
+        public Dictionary<string, string> exits = new Dictionary<string, string>();
     }
 
     public class AnimatorOverrideController : RuntimeAnimatorController
@@ -102,6 +103,8 @@ namespace UnityEngine
             RuntimeAnimatorController c = Ctl;
             if (c != null && !c.lengths.TryGetValue(s, out len) && !c.lengths.TryGetValue(s.Substring(Layer.Length), out len)) len = 1;
             time += dt / len;
+            string next;
+            if (time >= 1 && c != null && c.exits.TryGetValue(s.Substring(Layer.Length), out next)) Play(next);
         }
     }
 

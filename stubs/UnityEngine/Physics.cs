@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's physics (Rigidbody, colliders, CharacterController, Physics queries): plain integration and overlap messages, no collision response.
+// Stand-in for UnityEngine's physics (Rigidbody, colliders, CharacterController, Physics queries): plain integration, bodies resting on static colliders, overlap messages; no other collision response.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -231,7 +231,7 @@ namespace UnityEngine
         public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)
         {
             if (ignore) ignored.Add(new PhysPair(collider1, collider2));
-            else ignored.Remove(new PhysPair(collider1, collider2));
+            else { ignored.Remove(new PhysPair(collider1, collider2)); touching.Remove(new PhysPair(collider1, collider2)); }
         }
 
         internal static bool Ignored(Collider a, Collider b) { return ignored.Count > 0 && ignored.Contains(new PhysPair(a, b)); }
@@ -290,6 +290,7 @@ namespace UnityEngine
                     if (trig ? ra == null && rb == null && !(a is CharacterController) && !(b is CharacterController)
                              : (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic)) continue;
                     if (Ignored(a, b) || !Overlap(shapes[i], shapes[j])) continue;
+                    if (!trig && (ra == null) != (rb == null)) Rest(ra ?? rb, ra == null ? shapes[i] : shapes[j], ra == null ? shapes[j] : shapes[i]);
                     PhysPair p = new PhysPair(a, b);
                     now[p] = trig;
                     bool was;
@@ -308,6 +309,16 @@ namespace UnityEngine
                 Send(e.p.a, e.p.b, e.trig, e.phase);
                 Send(e.p.b, e.p.a, e.trig, e.phase);
             }
+        }
+
+        // A body sunk into the top of a static collider (the ground) is lifted onto it, as Unity's contacts would hold it.
+        static void Rest(Rigidbody body, PhysShape g, PhysShape s)
+        {
+            float up = g.max.y - s.min.y;
+            if (body.isKinematic || s.c.y <= g.c.y || up <= 0 || up > Math.Min(Math.Min(s.max.x - g.min.x, g.max.x - s.min.x), Math.Min(s.max.z - g.min.z, g.max.z - s.min.z))) return;
+            body.transform.position += new Vector3(0, up, 0);
+            Vector3 v = body.velocity;
+            if (v.y < 0) body.velocity = new Vector3(v.x, 0, v.z);
         }
 
         static void Send(Collider to, Collider other, bool trig, string phase)
