@@ -9,7 +9,9 @@ public static class VolleyScene
         var go = new GameObject(name);
         go.transform.position = at;
         go.AddComponent<Rigidbody>().useGravity = false;
-        go.AddComponent<BoxCollider>().size = new Vector3(2, 4, 2);
+        var box = go.AddComponent<BoxCollider>();
+        box.size = new Vector3(2, 4, 2);
+        box.center = new Vector3(0, 2, 0);
         go.AddComponent<Animator>();
         var p = go.AddComponent<VolleyPlayer>();
         p.iambot = bot;
