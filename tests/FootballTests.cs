@@ -112,4 +112,24 @@ public class FootballTests
         Assert.True(easy.me.isfinish);
         Assert.True(easy.me.youwin);
     }
+
+    [Fact]
+    public void TheKeeperDivesOncePerSecondAndAQuarter()
+    {
+        Load();
+        Engine.Run(1.2f);
+        var keeper = Find("Keeper1").GetComponent<FootBall_Gardien>();
+        team.WhoPlay = team.select;
+        team.ready = true;
+        ball.transform.position = keeper.transform.position + new Vector3(-10, 0.25f, 0);
+        Vector3 from = keeper.Target.position;
+        keeper.TryJump();
+        keeper.TryJump();
+        Assert.Single(Debug.history, "TRY JUMMP");
+        Engine.Run(0.6f);
+        Assert.NotEqual(from, keeper.Target.position);
+        Engine.Run(0.7f);
+        keeper.TryJump();
+        Assert.Equal(2, Debug.history.Count(l => l == "TRY JUMMP"));
+    }
 }
