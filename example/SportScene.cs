@@ -41,8 +41,6 @@ public static class SportScene
 
     public static void Build()
     {
-        // The stand-in has no floor response: the ball rolls on a flat pitch with no downward pull.
-        Physics.gravity = Vector3.zero;
         new GameObject("easy").AddComponent<easy>();
         // Ballon's trigger rules read FootBall_Team.me.ff: the scene holds a disabled one in play.
         var ft = new GameObject("FootBall_Team").AddComponent<FootBall_Team>();
