@@ -23,6 +23,10 @@ public static class DiskScene
 
     public static void Build()
     {
+        // Ballon's trigger rules read FootBall_Team.me.ff: the scene holds a disabled one in play.
+        var ft = new GameObject("FootBall_Team").AddComponent<FootBall_Team>();
+        ft.ff = foot.Runne;
+        ft.enabled = false;
         var human = Player("Human", new Vector3(0, 0, -6), false);
         var bot = Player("Bot", new Vector3(0, 0, 6), true);
         human.botTarget = bot.transform;
