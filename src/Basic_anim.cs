@@ -37,7 +37,7 @@ public class Basic_anim : MonoBehaviour
             }
             else
             {
-                dir = Vector3.ClampMagnitude(new Vector3(ETCInput.GetAxis("Horizontal"), 0, ETCInput.GetAxis("Vertical")), 1);
+                dir = Vector3.ClampMagnitude(new Vector3(ETCInput.GetAxis("Horizontal") + Input.GetAxis("Horizontal"), 0, ETCInput.GetAxis("Vertical") + Input.GetAxis("Vertical")), 1);
             }
             if (dir.sqrMagnitude > 0.0001f) transform.rotation = Quaternion.LookRotation(dir);
             Vector3 move = dir * speed * (Time.time < boost_end ? 2 : 1);
