@@ -164,7 +164,7 @@ public class LevelTests
         Assert.False(p.img.enabled);
         Until(() => p.img.enabled && Debug.history.Contains(link));
         Assert.True(p.img.enabled);
-        Assert.NotNull(p.img.texture);
+        Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47 }, ((Texture2D)p.img.texture).data);
         p.bt.OnPointerClick(null);
         Assert.Equal(link, Application.lastURL);
 

@@ -84,7 +84,7 @@ namespace UnityEngine
         public bool keepWaiting { get { return !done; } }
         public string error { get; private set; }
         public byte[] bytes { get; private set; }
-        public Texture2D texture { get { return new Texture2D(); } }
+        public Texture2D texture { get { return new Texture2D { data = bytes }; } }
 
         public WWW(string url)
         {

@@ -41,7 +41,7 @@ namespace UnityEngine
     public sealed class Shader : Object { }
     public sealed class Mesh : Object { }
     public class Texture : Object { }
-    public sealed class Texture2D : Texture { }
+    public sealed class Texture2D : Texture { public byte[] data; }
     public class RenderTexture : Texture { }
     public sealed class Sprite : Object { }
     public sealed class Light : Behaviour { }
