@@ -74,7 +74,7 @@ namespace UnityEngine
             {
                 if (i.owner == null) { invokes.Remove(i); continue; }
                 if (i.repeat > 0) i.at += i.repeat; else invokes.Remove(i);
-                Call(i.owner, i.method, null, false);
+                Call(i.owner, i.method, null);
             }
             foreach (var c in routines.ToList())
                 if (!c.endOfFrame && Ready(c)) Advance(c);
@@ -160,10 +160,10 @@ namespace UnityEngine
             return methods[(t, name)] = list.ToArray();
         }
 
-        internal static void Message(Component c, string name) { if (c is MonoBehaviour) Call(c, name, null, false); }
+        internal static void Message(Component c, string name) { if (c is MonoBehaviour) Call(c, name, null); }
 
         // Calls the method of that name; with args, prefers the overload taking them. Returns whether one was found.
-        internal static bool Call(Component c, string name, object[] args, bool anyArity)
+        internal static bool Call(Component c, string name, object[] args)
         {
             var ms = Methods(c.GetType(), name);
             if (ms.Length == 0) return false;
@@ -320,13 +320,12 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float smoothDeltaTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
-        public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get; internal set; }
+        static int frameCount;
         internal static void frameStart(float dt)
         {
             time += dt; realtimeSinceStartup += dt; deltaTime = dt; frameCount++;
             smoothDeltaTime = frameCount == 1 ? dt : smoothDeltaTime * 0.8f + dt * 0.2f;
         }
-        internal static void Reset() { time = deltaTime = smoothDeltaTime = realtimeSinceStartup = 0; fixedDeltaTime = 0.02f; timeScale = 1f; frameCount = 0; }
+        internal static void Reset() { time = deltaTime = smoothDeltaTime = realtimeSinceStartup = 0; fixedDeltaTime = 0.02f; frameCount = 0; }
     }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
         public static bool echo = true;
         public static List<string> history = new List<string>();
         public static void Log(object message) { Write(message?.ToString() ?? "Null"); }
-        public static void LogWarning(object message) { Write("Warning: " + message); }
         public static void LogError(object message) { Write("Error: " + message); }
         static void Write(string s) { history.Add(s); if (echo) Console.WriteLine(s); }
     }
@@ -46,7 +45,6 @@ namespace UnityEngine
     public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
     public class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
     public sealed class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
-    public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
     public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.All)] public sealed class SerializeField : Attribute { }
     public sealed class ExecuteInEditMode : Attribute { }
