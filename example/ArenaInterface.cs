@@ -19,8 +19,6 @@ public static partial class ArenaScene
     {
         var b = Pad<btplay>(name, parent);
         b.pact = pact;
-        b.str = "";
-        b.triggers = new string[0];
         return b;
     }
 
@@ -63,8 +61,6 @@ public static partial class ArenaScene
         if (link == null)
         {
             link = c.gameObject.AddComponent<LinkUi>();
-            link.all = new List<GameObject>();
-            link.masque = new List<LinkUi.control>();
             foreach (var s in new[] { "Combo", "Shield", "Back" })
             {
                 var g = MenuScene.Ui(s, c, s + "!");
@@ -91,7 +87,6 @@ public static partial class ArenaScene
         def.GetComponent<Button>().onClick.AddListener(() => link.mask_inverse(1));
 
         var ui = MenuScene.Ui("Options", c).AddComponent<interfac>();
-        ui.op = new List<interfac.Option>();
         for (int i = 0; i < 3; i++)
         {
             var o = MenuScene.Ui("option" + i, ui.transform);

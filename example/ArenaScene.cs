@@ -86,7 +86,7 @@ public static partial class ArenaScene
         var arr = Array.CreateInstance(ct, 1);
         arr.SetValue(one, 0);
         Set(co, "clipOverrides", arr);
-        Obj("sword", new Vector3(0, 1, 1), pl.transform).AddComponent<sword>().all = new List<info>();
+        Obj("sword", new Vector3(0, 1, 1), pl.transform).AddComponent<sword>();
         Obj("cible", new Vector3(0, 2, 0), pl.transform).AddComponent<cible>();
 
         var mount = Fighter("Mount", Vector3.zero, false, 1);
@@ -191,8 +191,6 @@ public static partial class ArenaScene
         arrow.AddComponent<Image>();
         arrow.AddComponent<flechelook>().look_all = true;
         var link = ui.AddComponent<LinkUi>();
-        link.all = new List<GameObject>();
-        link.masque = new List<LinkUi.control>();
         foreach (var s in new[] { "Combo", "Shield", "Back" })
         {
             var g = Obj(s, Vector3.zero, ui.transform);

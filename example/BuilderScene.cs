@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Audio;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static class BuilderScene
@@ -63,7 +62,6 @@ public static class BuilderScene
         b.FinishTime = time;
         b.tt = Tagg._null;
         b.bonus = new BuyBt.Bonus();
-        b.action = new UnityEvent();
         b.broadcast_to_player = "";
         return b;
     }
@@ -99,7 +97,6 @@ public static class BuilderScene
         var son = Go("Sonman", Vector3.zero).AddComponent<Sonman>();
         son.mix = new AudioMixer();
         son.mix.groups.Add(new AudioMixerGroup { name = "sfx" });
-        son.All = new List<Sonman.all_son>();
         foreach (Sonnore s in System.Enum.GetValues(typeof(Sonnore)))
             son.All.Add(new Sonman.all_son { typ = s, son = new List<AudioSource> { Sound(son.transform, s.ToString()) } });
         son.son_bonus = Sound(son.transform, "bonus");

@@ -1,6 +1,5 @@
 // The disk throw scene, as Unity's scene file would hold it: two players facing each other and the disk.
 using UnityEngine;
-using UnityEngine.Events;
 
 public static class DiskScene
 {
@@ -46,8 +45,6 @@ public static class DiskScene
         ball.ready = true;
         ball.b1 = human.GetComponent<Collider>();
         ball.b2 = bot.GetComponent<Collider>();
-        ball.action_shoot = new UnityEvent();
-        ball.action_resest = new UnityEvent();
 
         var line = human.gameObject.AddComponent<LineRenderer>();
         var path = human.gameObject.AddComponent<Calcul_trajectoire>();

@@ -130,8 +130,6 @@ public static class FootballScene
         ball.Son_Goal = ballGo.AddComponent<AudioSource>();
         ball.Image_But = Label(canvas, "Goal", "GOAL!").gameObject;
         ball.Image_But.SetActive(false);
-        ball.action_shoot = new UnityEvent();
-        ball.action_resest = new UnityEvent();
         ball.action_resest.AddListener(k0.Resest);
         ball.action_resest.AddListener(k1.Resest);
 

@@ -42,7 +42,6 @@ public static partial class MenuScene
         var t = s.transform;
         s.mix = new AudioMixer();
         s.mix.groups.Add(new AudioMixerGroup { name = "sfx" });
-        s.All = new List<Sonman.all_son>();
         foreach (Sonnore n in Enum.GetValues(typeof(Sonnore)))
         {
             var a = new Sonman.all_son { typ = n, son = new List<AudioSource>() };
@@ -78,8 +77,6 @@ public static partial class MenuScene
 
         var link = canvas.AddComponent<LinkUi>();
         link.help = new List<string> { "levels", "characters", "shop" };
-        link.all = new List<GameObject>();
-        link.masque = new List<LinkUi.control>();
         for (int i = 0; i < 3; i++)
         {
             var panel = Ui(link.help[i], c);

@@ -1,7 +1,6 @@
 // The sport scene, as Unity's scene file would hold it: blue (team 0, x < 0) shoots at the goal Team1 (x = 30), red at Team2 (x = -30).
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static class SportScene
@@ -65,8 +64,6 @@ public static class SportScene
         ball.wait_for_start = 1.5f;
         ball.b1 = team1.GetComponent<Collider>();
         ball.b2 = team2.GetComponent<Collider>();
-        ball.action_shoot = new UnityEvent();
-        ball.action_resest = new UnityEvent();
 
         float[,] spots = { { 6, 0 }, { 15, 8 }, { 15, -8 }, { 25, 0 } };
         for (int i = 0; i < 4; i++)

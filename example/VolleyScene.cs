@@ -1,6 +1,5 @@
 // The volley scene, as Unity's scene file would hold it: a net at x = 0, the human's side x > 0, the bots' side x < 0.
 using UnityEngine;
-using UnityEngine.Events;
 
 public static class VolleyScene
 {
@@ -63,7 +62,5 @@ public static class VolleyScene
         ball.layer = 1 << 8;
         ball.b1 = vt.tt[0].Zone;
         ball.b2 = vt.tt[1].Zone;
-        ball.action_shoot = new UnityEvent();
-        ball.action_resest = new UnityEvent();
     }
 }

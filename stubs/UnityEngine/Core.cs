@@ -96,6 +96,7 @@ namespace UnityEngine
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (GetComponent(r.m_Type) == null) AddComponent(r.m_Type);
             var c = (Component)Activator.CreateInstance(type, true);
+            Engine.Defaults(c);
             Attach(c);
             c.OnAdded();
             if (Engine.holding == 0 && activeInHierarchy) Engine.Awaken(this);

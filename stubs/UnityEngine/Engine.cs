@@ -284,6 +284,26 @@ namespace UnityEngine
                         yield return f;
         }
 
+        // A new script's null serialized fields are filled as Unity's serializer fills them: "", empty arrays and lists, new serializable objects.
+        internal static void Defaults(object c, int depth = 0)
+        {
+            if (c.GetType().Assembly == typeof(Engine).Assembly) return;
+            foreach (var f in Serialized(c.GetType()))
+            {
+                var t = f.FieldType;
+                if (f.GetValue(c) != null || typeof(Object).IsAssignableFrom(t) || t.IsValueType || t.IsInterface || t.IsAbstract) continue;
+                if (t == typeof(string)) f.SetValue(c, "");
+                else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
+                else if ((t.Attributes & TypeAttributes.Serializable) != 0 && depth < 6)
+                {
+                    var v = Activator.CreateInstance(t, true);
+                    Defaults(v, depth + 1);
+                    f.SetValue(c, v);
+                }
+            }
+        }
+
         static void CopyFields(object from, object to, Dictionary<object, object> map, int depth = 0)
         {
             foreach (var f in Serialized(from.GetType())) f.SetValue(to, CopyValue(f.GetValue(from), f.FieldType, map, depth));
