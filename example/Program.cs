@@ -3,6 +3,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -15,14 +16,14 @@ public static class Program
         int first = 1;
         if (args.Length > 1 && float.TryParse(args[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) first = 2;
         else seconds = 10;
-        var inputs = args.Skip(first).ToArray();
-        Scenes.Load(scene);
+        // Each input may end in @SECONDS: it is applied at that simulated second, else at the start.
+        var inputs = args.Skip(first).Select(i => i.Split('@')).Select(i => (what: i[0], at: i.Length > 1 ? float.Parse(i[1], CultureInfo.InvariantCulture) : 0)).ToList();
         Debug.echo = false;
-        Hold(inputs);
-        bool tap = inputs.Contains("tap");
+        Scenes.Load(scene);
         const float dt = 1f / 60f;
         for (int frame = 1; frame * dt <= seconds + 1e-4f; frame++)
         {
+            foreach (var i in inputs.Where(i => i.at <= Time.time + 1e-4f).ToList()) { Apply(i.what); inputs.Remove(i); }
             if (tap && frame % 60 == 1) Input.SetMouseButton(0, true);
             if (tap && frame % 60 == 31) Input.SetMouseButton(0, false);
             Engine.Step(dt);
@@ -31,19 +32,45 @@ public static class Program
         }
     }
 
-    // Each input is held for the whole run, as a finger would: a name holds that ETC button, Name=value sets that axis.
-    public static void Hold(string[] inputs)
+    // A name holds that ETC button, as a finger would; Name=value sets that axis; mouse=X,Y puts the pointer;
+    // click=NAME presses that UI element; down and up press and release the left mouse button; tap taps each second.
+    static bool tap;
+    static void Apply(string i)
     {
-        foreach (var i in inputs.Where(i => i != "tap"))
+        var kv = i.Split('=');
+        if (i == "tap") tap = true;
+        else if (i == "down" || i == "up") Input.SetMouseButton(0, i == "down");
+        else if (kv[0] == "mouse")
         {
-            var kv = i.Split('=');
-            if (kv.Length == 2)
-            {
-                float v = float.Parse(kv[1], CultureInfo.InvariantCulture);
-                Input.SetAxis(kv[0], v);
-                ETCInput.SetAxis(kv[0], v);
-            }
-            else ETCInput.SetButton(i, true);
+            var xy = kv[1].Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+            Input.mousePosition = new Vector3(xy[0], xy[1], 0);
+        }
+        else if (kv[0] == "click") Click(GameObject.Find(kv[1]));
+        else if (kv.Length == 2)
+        {
+            float v = float.Parse(kv[1], CultureInfo.InvariantCulture);
+            Input.SetAxis(kv[0], v);
+            ETCInput.SetAxis(kv[0], v);
+        }
+        else ETCInput.SetButton(i, true);
+    }
+
+    // As Unity's event system does: each event goes to the nearest object up the hierarchy that handles it.
+    static void Click(GameObject go)
+    {
+        var data = new PointerEventData(EventSystem.current);
+        Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+        Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
+        Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
+    }
+    static void Send<T>(GameObject go, Action<T> send)
+    {
+        for (var t = go?.transform; t != null; t = t.parent)
+        {
+            var handlers = t.GetComponents<MonoBehaviour>().Where(b => b.isActiveAndEnabled).OfType<T>().ToList();
+            if (handlers.Count == 0) continue;
+            handlers.ForEach(send);
+            return;
         }
     }
 

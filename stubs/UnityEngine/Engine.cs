@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Reflection;
 
 namespace UnityEngine
@@ -203,6 +204,7 @@ namespace UnityEngine
             if (c.done) return false;
             if (Time.time + 1e-5f < c.resumeAt) return false;
             if (c.waitOn is Coroutine other) return other.done;
+            if (c.waitOn is WWW www) SpinWait.SpinUntil(() => www.isDone); // the loop waits for a download in real time
             if (c.waitOn != null)
             {
                 var p = c.waitOn.GetType().GetProperty("keepWaiting");
