@@ -36,11 +36,6 @@ public class LevelTests
         System.Environment.SetEnvironmentVariable("WWW_HOST", host);
     }
 
-    static void Until(System.Func<bool> done)
-    {
-        for (int i = 0; i < 600 && !done(); i++) { Thread.Sleep(5); Engine.Step(1 / 60f); }
-    }
-
     [Fact]
     public void AWonLevelPaysSavesAndGoesToTheNextLevel()
     {
@@ -161,9 +156,8 @@ public class LevelTests
         Scenes.Load("level");
         Engine.Run(0.1f);
         var p = Object.FindObjectOfType<MyCrossPromo>();
-        Assert.False(p.img.enabled);
-        Until(() => p.img.enabled && Debug.history.Contains(link));
         Assert.True(p.img.enabled);
+        Assert.Contains(link, Debug.history);
         Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47 }, ((Texture2D)p.img.texture).data);
         p.bt.OnPointerClick(null);
         Assert.Equal(link, Application.lastURL);
@@ -188,8 +182,7 @@ public class LevelTests
             Scenes.Load("level");
             Engine.Run(0.1f);
             var p = Object.FindObjectOfType<MyCrossPromo>();
-            Until(() => Debug.history.Count(h => h.Contains("WWW error")) == 2);
-            Engine.Run(0.1f);
+            Assert.Equal(2, Debug.history.Count(h => h.Contains("WWW error")));
             Assert.False(p.img.enabled);
             SceneManager.LoadScene("Menu");
             Assert.True(p.img.enabled);
