@@ -58,9 +58,7 @@ public static partial class ArenaScene
         var gr = Obj("Ground", new Vector3(0, -1, 0));
         gr.layer = Ground;
         Box(gr, new Vector3(400, 1, 400));
-        var gm = Obj("GameManager", Vector3.zero);
-        gm.AddComponent<AudioSource>();
-        gm.AddComponent<GameManager>().inlevel = 1;
+        MenuScene.Manager().inlevel = 1;
         var son = MenuScene.Sounds();
         son.boost = Source(Obj("boost", Vector3.zero, son.transform));
 
@@ -203,6 +201,7 @@ public static partial class ArenaScene
         e.iam = e.player = pl;
         e.scriptplayer = me;
         e.car = mount.gameObject;
+        LevelScene.EndScreen(e);
 
         // The run's readout (host): where the player and the camera are.
         var hud = Obj("Player at", Vector3.zero, ui.transform).AddComponent<Text>();

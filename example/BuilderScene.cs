@@ -85,12 +85,9 @@ public static class BuilderScene
         Go("Respawn", new Vector3(4, 3, -8), null, "Respawn");
         Go("Garage", new Vector3(0, 3, -12), null, "Finish");
 
-        var gm = Go("GameManager", Vector3.zero);
-        gm.AddComponent<AudioSource>().volume = 0.5f;
-        var g = gm.AddComponent<GameManager>();
-        g.perso = new List<GameManager.stats> { new GameManager.stats { atk = 9 } };
-        g.car = new List<GameManager.stats> { new GameManager.stats(), new GameManager.stats(), new GameManager.stats() };
+        MenuScene.Manager();
         var e = Go("easy", Vector3.zero).AddComponent<easy>();
+        LevelScene.EndScreen(e);
         e.player = e.iam = player;
         e.car = cart;
 

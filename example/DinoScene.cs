@@ -47,7 +47,8 @@ public static class DinoScene
         var cam = Obj("Main Camera", new Vector3(0, 0, -10));
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
-        new GameObject("easy").AddComponent<easy>();
+        MenuScene.Manager();
+        LevelScene.EndScreen(new GameObject("easy").AddComponent<easy>());
         var food = Obj("meat", Vector3.zero);
         food.AddComponent<Loot>();
         new GameObject("invo").AddComponent<invo>().all_food.Add(Engine.Prefab(food));

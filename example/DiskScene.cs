@@ -22,6 +22,7 @@ public static class DiskScene
 
     public static void Build()
     {
+        MenuScene.Manager();
         // Ballon's trigger rules read FootBall_Team.me.ff: the scene holds a disabled one in play.
         var ft = new GameObject("FootBall_Team").AddComponent<FootBall_Team>();
         ft.ff = foot.Runne;

@@ -103,7 +103,8 @@ public static class FootballScene
 
         var managers = new GameObject("Managers");
         var ez = managers.AddComponent<easy>();
-        managers.AddComponent<GameManager>();
+        MenuScene.Manager();
+        LevelScene.EndScreen(ez);
 
         var blue = new[] { Player(0, 0, 1.5f, 0, 0.6f), Player(0, 1, 1, 10, 0.1f), Player(0, 2, 1, -10, 0.1f), Player(0, 3, 20, 8, 0.2f), Player(0, 4, 20, -8, 0.05f) };
         Player(1, 0, -10, 0, 0.6f); Player(1, 1, -12, 12, 0.7f); Player(1, 2, -12, -12, 0.7f); Player(1, 3, -30, 8, 0.3f); Player(1, 4, -30, -8, 0.2f);

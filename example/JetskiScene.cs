@@ -46,6 +46,7 @@ public static class JetskiScene
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
         cam.transform.position = new Vector3(0, 3, -8);
+        MenuScene.Manager();
         new GameObject("easy").AddComponent<easy>();
         foreach (var b in new[] { "haut", "bas", "droite", "gauche" }) new GameObject(b).AddComponent<ETCButton>().buttonName = b;
     }

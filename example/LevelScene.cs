@@ -1,5 +1,4 @@
 // The level scene, as Unity's scene file would hold it: the player, checkpoints, a timer, fast_hit runners, managers, ads and the cross promo.
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
@@ -34,7 +33,13 @@ public static class LevelScene
         Resources.Register("Promo", Engine.Prefab(go));
     }
 
-    // The end screen prefab held by easy.
+    // The end screen prefab held by easy, with the ads it shows: every scene whose game can finish holds both.
+    public static void EndScreen(easy e)
+    {
+        e.ending = Ending();
+        new GameObject("Ads").AddComponent<Addme>();
+    }
+
     static GameObject Ending()
     {
         var go = new GameObject("Ending");
@@ -42,7 +47,8 @@ public static class LevelScene
         var e = go.AddComponent<Ending>();
         e.fin_score = Label(go, "score", "");
         e.menu = Child(go, "menu");
-        foreach (var b in new[] { "Retry", "Menu" }) Label(e.menu, b, b).gameObject.AddComponent<Button>();
+        Label(e.menu, "Retry", "Retry").gameObject.AddComponent<Button>().onClick.AddListener(e.Retry);
+        Label(e.menu, "Menu", "Menu").gameObject.AddComponent<Button>().onClick.AddListener(e.change_scene);
         e.GStar = Child(go, "stars").AddComponent<GroupUi>();
         for (int i = 0; i < 5; i++) Child(e.GStar.gameObject, "star").AddComponent<Image>().gameObject.SetActive(false);
         e.Audio_star = go.AddComponent<AudioSource>();
@@ -58,11 +64,7 @@ public static class LevelScene
     public static void Build()
     {
         RegisterPromo();
-        var gm = new GameObject("GameManager").AddComponent<GameManager>();
-        gm.gameObject.AddComponent<AudioSource>();
-        gm.LevelTable = new[] { "level" };
-        gm.lvl = new List<int> { 0, 0, 0 };
-        gm.lvl_star = new List<int> { 0, 0, 0 };
+        MenuScene.Manager();
 
         var son = new GameObject("Sonman").AddComponent<Sonman>();
         son.mix = new AudioMixer { groups = { new AudioMixerGroup { name = "sfx" } } };
@@ -71,7 +73,6 @@ public static class LevelScene
         son.son_push_bonus = son.gameObject.AddComponent<AudioSource>();
         son.son_take_bonus = son.gameObject.AddComponent<AudioSource>();
 
-        new GameObject("Ads").AddComponent<Addme>();
         new GameObject("CrossLoad").AddComponent<MyCrossLoad>();
         new GameObject("Timer").AddComponent<CountdownTimer>().start = 15;
         var hud = new GameObject("HUD");
@@ -111,7 +112,7 @@ public static class LevelScene
         }
 
         var e = new GameObject("easy").AddComponent<easy>();
-        e.ending = Ending();
+        EndScreen(e);
         e.player = e.iam = player;
         e.scriptplayer = me;
         e.invoke_finish = 15;

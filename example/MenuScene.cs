@@ -17,14 +17,16 @@ public static partial class MenuScene
         return go;
     }
 
-    // The profile, with the music source Sonman reads.
+    // The profile, one prefab placed in every scene: the build's levels with their best scores and stars, the
+    // characters and carts, and the music source Sonman reads.
     public static GameManager Manager()
     {
         var go = new GameObject("GameManager");
         go.AddComponent<AudioSource>().volume = 0.5f;
         var g = go.AddComponent<GameManager>();
         g.LevelTable = (string[])levels.Clone();
-        for (int i = 0; i < 3; i++) g.perso.Add(new GameManager.stats());
+        foreach (var l in levels) { g.lvl.Add(0); g.lvl_star.Add(0); }
+        for (int i = 0; i < 3; i++) { g.perso.Add(new GameManager.stats()); g.car.Add(new GameManager.stats()); }
         return g;
     }
 
@@ -67,7 +69,7 @@ public static partial class MenuScene
 
     public static void Build()
     {
-        Manager();
+        var g = Manager();
         Sounds();
         new GameObject("Menu").AddComponent<Menu>().igot = true;
         var canvas = new GameObject("Canvas");
@@ -95,6 +97,14 @@ public static partial class MenuScene
         var shop = link.masque[2].list[0].transform;
         foreach (Menu.Boost_type b in Enum.GetValues(typeof(Menu.Boost_type)))
             Bt(b.ToString(), shop, bouton.Do.Boost, bouton.Make.boost, "+" + b).Boost_type = b;
+
+        // The profile's readout (host): money, gems and the character in use.
+        var wallet = Ui("Profile", c, "").GetComponent<Text>();
+        Engine.FixedStep += dt => wallet.text = g.money + "$ " + g.gemme + " gems, character " + (g.inperso + 1) + "/" + g.perso.Count;
+        var ads = new GameObject("Ads").AddComponent<Addme>();
+        Ui("Video", c, "+5000").AddComponent<Button>().onClick.AddListener(ads.ShowRewardVideo);
+        LevelScene.RegisterPromo();
+        new GameObject("CrossLoad").AddComponent<MyCrossLoad>();
 
         var store = Ui("Store", c);
         store.AddComponent<AutoHide>().obj = Ui("Offers", c, "Offers");

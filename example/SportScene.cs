@@ -40,7 +40,8 @@ public static class SportScene
 
     public static void Build()
     {
-        new GameObject("easy").AddComponent<easy>();
+        MenuScene.Manager();
+        LevelScene.EndScreen(new GameObject("easy").AddComponent<easy>());
         // Ballon's trigger rules read FootBall_Team.me.ff: the scene holds a disabled one in play.
         var ft = new GameObject("FootBall_Team").AddComponent<FootBall_Team>();
         ft.ff = foot.Runne;

@@ -29,7 +29,7 @@ public static class VolleyScene
 
     public static void Build()
     {
-        new GameObject("GameManager").AddComponent<GameManager>();
+        MenuScene.Manager();
         new GameObject("easy").AddComponent<easy>();
         var ground = new GameObject("Ground");
         ground.tag = "Ground";

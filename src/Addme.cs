@@ -60,6 +60,13 @@ public class Addme : MonoBehaviour
 	}
 
 
+	private void OnDestroy()
+	{
+		UnityEngine.SceneManagement.SceneManager.sceneLoaded -= this.OnLevelChange;
+		Singleton<AndroidAdMobController>.Instance.OnRewardedVideoLoaded -= HandleOnRewardedVideoLoaded;
+		Singleton<AndroidAdMobController>.Instance.OnRewardedVideoAdClosed -= HandleOnRewardedVideoAdClosed;
+	}
+
 	public void Initialize_Chartboost()
 	{
 	}

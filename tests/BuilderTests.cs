@@ -71,6 +71,7 @@ public class BuilderTests
     {
         Load();
         Engine.Run(2);
+        G.perso[0].atk = 9;
         Bt("Boost").OnPointerDown(null);
         Assert.Equal(23, G.gemme);
         Assert.Equal(new[] { 10, 1, 3 }, new[] { G.perso[0].atk, G.perso[0].speed, G.car[0].speed });

@@ -64,8 +64,8 @@ public class LevelTests
         Assert.Equal(1, Enumerable.Range(0, 5).Count(i => end.GStar.transform.GetChild(i).gameObject.activeSelf));
         Assert.Equal(1, PlayerPrefs.GetInt("inlevel"));
         end.Retry();
+        Assert.Equal("football", SceneManager.GetActiveScene().name);
         gm = GameManager.me;
-        Assert.NotNull(gm);
         Assert.False(easy.me.isfinish);
         Assert.Equal((40, 40, 40, 1, 1), (gm.money, gm.gemme, gm.lvl[0], gm.inlevel, gm.lvl_star[0]));
         Assert.Equal(0, Engine.errors);
@@ -139,12 +139,16 @@ public class LevelTests
     }
 
     [Fact]
-    public void ARewardedVideoGives5000Gold()
+    public void ARewardedVideoPays5000OnceAfterReloads()
     {
-        Scenes.Load("level");
+        Scenes.Load("Menu");
+        Engine.Run(0.1f);
+        SceneManager.LoadScene("level");
+        Engine.Run(0.1f);
+        SceneManager.LoadScene("Menu");
         Engine.Run(0.1f);
         Assert.True(Addme.me.IsRewardedVideoAdReady);
-        Addme.me.ShowRewardVideo();
+        GameObject.Find("Video").GetComponent<UnityEngine.UI.Button>().OnPointerClick(null);
         Assert.Equal(5000, GameManager.me.money);
         Assert.Equal(5000, PlayerPrefs.GetInt("money"));
         Assert.True(Addme.me.IsRewardedVideoAdReady);

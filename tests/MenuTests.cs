@@ -27,6 +27,22 @@ public class MenuTests
     }
 
     [Fact]
+    public void ALevelFromTheMenuEndsPaysAndItsMenuButtonGoesBackToTheProfile()
+    {
+        Scenes.Load("Menu");
+        Engine.Run(0.1f);
+        Press("7");
+        Engine.Run(19);
+        var end = Object.FindObjectOfType<Ending>();
+        Assert.StartsWith("Good Game\nLevel 7\n", end.fin_score.text);
+        Assert.Equal((10, 10, 1), (GameManager.me.money, GameManager.me.lvl[7], GameManager.me.ilvl));
+        Named<UnityEngine.UI.Button>("Menu").OnPointerClick(null);
+        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal((10, 10, 3), (GameManager.me.money, GameManager.me.lvl[7], GameManager.me.perso.Count));
+        Assert.Equal(0, Engine.errors);
+    }
+
+    [Fact]
     public void MenuButtonsStepTheCharacterBoostItAndShowPanels()
     {
         Scenes.Load("Menu");

@@ -30,7 +30,6 @@ namespace SA.Common.Pattern
 
 public class AndroidAdMobController : SA.Common.Pattern.Singleton<AndroidAdMobController>
 {
-    string adUnitId, interstitialId, rewardedId;
     bool interstitialLoaded, rewardedLoaded;
 
     public event Action OnRewardedVideoLoaded;
@@ -38,11 +37,11 @@ public class AndroidAdMobController : SA.Common.Pattern.Singleton<AndroidAdMobCo
 
     public bool IsInited { get; private set; }
 
-    public void Init(string ad_unit_id) { adUnitId = ad_unit_id; IsInited = true; }
+    public void Init(string ad_unit_id) { IsInited = true; }
 
-    public void SetInterstisialsUnitID(string ad_unit_id) { interstitialId = ad_unit_id; }
+    public void SetInterstisialsUnitID(string ad_unit_id) { }
 
-    public void SetRewardedVideoAdUnitID(string id) { rewardedId = id; }
+    public void SetRewardedVideoAdUnitID(string id) { }
 
     public void LoadInterstitialAd() { interstitialLoaded = true; }
 

@@ -331,6 +331,10 @@ namespace UnityEngine
             if (v.GetType().IsValueType || depth > 6 || (v.GetType().Attributes & TypeAttributes.Serializable) == 0) return v;
             var obj = Activator.CreateInstance(v.GetType(), true);
             CopyFields(v, obj, map, depth + 1);
+            // An event's calls are kept, pointed at the copies of the objects they targeted.
+            if (v is Events.UnityEventBase ev)
+                foreach (var d in ev.calls)
+                    ((Events.UnityEventBase)obj).calls.Add(d.Target is Object t && map.TryGetValue(t, out var c) ? Delegate.CreateDelegate(d.GetType(), c, d.Method) : d);
             return obj;
         }
     }
