@@ -92,6 +92,7 @@ public static class BuilderScene
         g.car = new List<GameManager.stats> { new GameManager.stats(), new GameManager.stats(), new GameManager.stats() };
         var e = Go("easy", Vector3.zero).AddComponent<easy>();
         e.player = e.iam = player;
+        e.scriptplayer = player.GetComponent<info>();
         e.car = cart;
 
         var son = Go("Sonman", Vector3.zero).AddComponent<Sonman>();
@@ -126,7 +127,7 @@ public static class BuilderScene
         bt = Shop(shop.transform, "Next building", 0.5f);
         bt.action.AddListener(b.Canvas_Build);
 
-        var t = Go("Turret", new Vector3(3, 3, 3));
+        var t = Go("Turret", new Vector3(2.5f, 3, 2.5f));
         var ctl = new RuntimeAnimatorController { defaultState = "idle" };
         t.AddComponent<Animator>().runtimeAnimatorController = ctl;
         t.AddComponent<SphereCollider>().radius = 3;

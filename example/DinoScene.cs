@@ -92,16 +92,13 @@ public static class DinoScene
         boss.speed = 0;
         e.bigboss = boss;
 
-        // The nest sits where the pointer rests (screen 0,0), so `tap` hatches its eggs.
-        var nest = new Vector3(-3.25f, -5.77f, 0);
-        int[] kinds = { 0, 0, 1, 0 };
-        Vector3[] at = { new Vector3(0.2f, 0.2f, 0), new Vector3(0.5f, 0.3f, 0), new Vector3(0.3f, 0.6f, 0), new Vector3(0.7f, 0.6f, 0) };
-        for (int i = 0; i < 4; i++)
+        // The nest sits where the pointer rests (screen 0,0), so `tap` hatches its eggs: nine in rows, eight of one kind (enough for a giant).
+        for (int i = 0; i < 9; i++)
         {
-            var egg = Obj("oeuf" + i, nest + at[i]);
+            var egg = Obj("oeuf" + i, new Vector3(-3 + 0.5f * (i % 3), -5.5f + 0.5f * (i / 3), 0));
             egg.tag = "Player";
             var o = egg.AddComponent<oeuf>();
-            o.iam = kinds[i];
+            o.iam = i == 4 ? 1 : 0;
             o.fix_scale = Vector3.one;
             Obj("shell", Vector3.zero, egg.transform).AddComponent<Animation>();
         }

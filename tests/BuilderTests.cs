@@ -141,11 +141,10 @@ public class BuilderTests
     [Fact]
     public void TheTurretShootsThePlayerInRangeThenDiesOrLeaves()
     {
-        Load();
         Random.InitState(1);
+        Load();
         var t = Object.FindObjectOfType<tourelle>();
         var p = easy.me.player;
-        p.transform.position = new Vector3(2, 3, 2);
         Engine.Run(3);
         Assert.Equal(p, t.Target);
         int life = p.GetComponent<info>().life;

@@ -40,14 +40,14 @@ public class DinoTests
     public void DroppingAnEggHatchesIt()
     {
         var e = Load();
-        Assert.Equal(4, e.count_oeuf);
+        Assert.Equal(9, e.count_oeuf);
         var egg = Object.FindObjectsOfType<oeuf>().First(o => o.iam == 1);
         Drag(new Vector3(0, -4, 0), egg.transform.position);
         Assert.Null(e.Select);
-        Assert.Equal(4, e.count_oeuf);
+        Assert.Equal(9, e.count_oeuf);
         Drag(egg.gameObject, new Vector3(0, -1, 0));
         Assert.Contains("drop oeuf", Debug.history);
-        Assert.Equal(3, e.count_oeuf);
+        Assert.Equal(8, e.count_oeuf);
         Assert.Equal("hatch", egg.anime.lastClip);
         Assert.True(e.GetComponent<AudioSource>().isPlaying);
         var d = Assert.Single(Dinos(1));
