@@ -74,6 +74,8 @@ public static partial class ArenaScene
         atk.cost = 5;
         atk.link = 0;
         atk.boost = true;
+        var co = e.iam.GetComponent<AnimationClipOverrides>();
+        if (co != null) atk.GetComponent<Button>().onClick.AddListener(() => co.Init(e.scriptplayer.meca));
         var jump = Play("Jump", c, Paction.none);
         jump.trig = true;
         jump.triggers = new[] { "jump", "CheerJump" };

@@ -1,6 +1,7 @@
 // The arena scene, as Unity's scene file would hold it: the player and its mount, enemies and a boss, posts, pickups, cameras and props.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -53,7 +54,12 @@ public static partial class ArenaScene
         return s;
     }
 
-    public static void Build()
+    public static void Build() { Build(false); }
+
+    // The second arena: the player carries mijump on the jump button in place of superjump.
+    public static void BuildMijump() { Build(true); }
+
+    static void Build(bool mijump)
     {
         var gr = Obj("Ground", new Vector3(0, -1, 0));
         gr.layer = Ground;
@@ -69,6 +75,8 @@ public static partial class ArenaScene
         cc.center = new Vector3(0, 1, 0);
         var me = pl.AddComponent<info>();
         me.meca = Anim(pl);
+        me.meca.runtimeAnimatorController.bools["atk"] = "atk";
+        me.meca.runtimeAnimatorController.events["atk"] = new[] { (0.3f, "ready_to_fight", (object)true), (0.8f, "ready_to_fight", (object)false) };
         me.dep = pl.AddComponent<Basic_anim>();
         var mp = pl.AddComponent<MyPlayer>();
         var mj = pl.AddComponent<mijump>();
@@ -76,7 +84,8 @@ public static partial class ArenaScene
         mj.transform_pos = pl.transform;
         mj.durer = 1;
         mj.speed = 0.5f;
-        pl.AddComponent<superjump>();
+        mj.bt_easy = mijump;
+        if (!mijump) pl.AddComponent<superjump>();
         pl.AddComponent<mecaenable>();
         var co = pl.AddComponent<AnimationClipOverrides>();
         var ct = typeof(AnimationClipOverrides).GetNestedType("AnimationClipOverride", BindingFlags.NonPublic);
@@ -86,7 +95,7 @@ public static partial class ArenaScene
         var arr = Array.CreateInstance(ct, 1);
         arr.SetValue(one, 0);
         Set(co, "clipOverrides", arr);
-        Obj("sword", new Vector3(0, 1, 1), pl.transform).AddComponent<sword>();
+        pl.AddComponent<sword>();
         Obj("cible", new Vector3(0, 2, 0), pl.transform).AddComponent<cible>();
 
         var mount = Fighter("Mount", Vector3.zero, false, 1);
@@ -140,8 +149,17 @@ public static partial class ArenaScene
         rock.AddComponent<fastvelocity>().velocity = new Vector3(0, 0, -250);
         Source(rock);
         rock.AddComponent<Use>();
-        var fl = Obj("Flame", new Vector3(-3, 1, 0));
-        fl.AddComponent<ParticleSystem>();
+        var fl = Obj("Flame", new Vector3(4, 0.5f, 12));
+        fl.transform.rotation = Quaternion.Euler(0, 180, 0);
+        var ps = fl.AddComponent<ParticleSystem>();
+        var main = ps.main;
+        main.loop = true;
+        main.startLifetime = 2;
+        var psc = ps.collision;
+        psc.collidesWith = ~0;
+        var barrel = Obj("Barrel", new Vector3(4, 0, 9));
+        Box(barrel, Vector3.one);
+        barrel.AddComponent<Rigidbody>().drag = 2;
         var pc = fl.AddComponent<Parcticule_Collision>();
         pc.dmg = 2;
         pc.rig_boost = true;
@@ -204,9 +222,11 @@ public static partial class ArenaScene
         e.scriptplayer = me;
         e.car = mount.gameObject;
 
-        // The run's readout (host): where the player and the camera are.
+        // The run's readout (host): where the player and the camera are, and the bots' lives.
         var hud = Obj("Player at", Vector3.zero, ui.transform).AddComponent<Text>();
         Engine.FixedStep += dt => hud.text = pl.transform.position + ", camera at " + cam.transform.position;
+        var lives = Obj("Lives", Vector3.zero, ui.transform).AddComponent<Text>();
+        Engine.FixedStep += dt => lives.text = string.Join(", ", GameObject.FindGameObjectsWithTag("GameController").Select(g => g.name + " " + g.GetComponent<info>().life));
         Interface();
     }
 }

@@ -17,6 +17,7 @@ public static class Scenes
         ("dino", DinoScene.Build),
         ("level", LevelScene.Build),
         ("arena", ArenaScene.Build),
+        ("arena_mijump", ArenaScene.BuildMijump),
     };
 
     // Starts afresh and loads one scene, as the player does when the game opens on it.

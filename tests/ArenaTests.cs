@@ -8,9 +8,9 @@ public class ArenaTests
     static Transform Player { get { return easy.me.iam.transform; } }
     static info Fighter(string name) { return Go(name).GetComponent<info>(); }
 
-    static void Load()
+    static void Load(string scene = "arena")
     {
-        Scenes.Load("arena");
+        Scenes.Load(scene);
         Engine.Step(1 / 60f);
     }
 
@@ -53,19 +53,33 @@ public class ArenaTests
     }
 
     [Fact]
-    public void TheSwordStrikeLowersAnEnemysLife()
+    public void HoldingShootStrikesAnEnemyBeside()
     {
         Load();
         var en = Fighter("Enemy0");
-        en.transform.position = new Vector3(0, 0, 2);
-        var meca = easy.me.scriptplayer.meca;
+        en.transform.position = new Vector3(0, 0, 1.5f);
         Press("Shoot", true);
-        Assert.True(meca.GetBool("atk"));
+        Engine.Run(2);
+        Assert.Equal(8, en.life);
+        Assert.True(Player.GetComponent<mecaenable>().value > 0.9f);
         Press("Shoot", false);
-        Assert.True(meca.GetBool("atka"));
-        Assert.False(meca.GetBool("atk"));
-        Go("sword").SendMessage("ready_to_fight", true);
-        Assert.Equal(9, en.life);
+        Engine.Run(1);
+        Assert.Equal(8, en.life);
+        Assert.Equal(0, Player.GetComponent<mecaenable>().value);
+    }
+
+    [Fact]
+    public void TheFlameBurnsAnEnemyAndPushesTheBarrel()
+    {
+        Load();
+        var barrel = Go("Barrel").transform;
+        var en = Fighter("Enemy1");
+        Engine.Run(1);
+        Assert.True(barrel.position.z < 8.5f);
+        Assert.Equal(10, en.life);
+        Engine.Run(2);
+        Assert.Equal(0, en.life);
+        Assert.Equal(10, Fighter("Enemy0").life);
     }
 
     [Fact]
@@ -74,24 +88,25 @@ public class ArenaTests
         Load();
         var en = Fighter("Enemy0");
         var mount = Fighter("Mount");
-        en.transform.position = new Vector3(0.5f, 0, 2);
-        mount.transform.position = new Vector3(-0.5f, 0, 2);
-        Go("sword").SendMessage("ready_to_fight", true);
+        en.transform.position = new Vector3(0.5f, 0, 1.5f);
+        mount.transform.position = new Vector3(-0.5f, 0, 1.5f);
+        Player.gameObject.SendMessage("ready_to_fight", true);
         Assert.Equal(9, en.life);
         Assert.Equal(10, mount.life);
         Assert.Equal(10, easy.me.scriptplayer.life);
-        Go("sword").SendMessage("ready_to_fight", false);
+        Player.gameObject.SendMessage("ready_to_fight", false);
         Assert.Equal(9, en.life);
     }
 
     [Fact]
     public void AJumpOnTheBossHitsItOnce()
     {
-        Load();
+        Load("arena_mijump");
         Player.position = new Vector3(0, 0, 11);
         var boss = Fighter("Boss");
         var mj = Player.GetComponent<mijump>();
-        mj.Try_Jump();
+        Press("jump", true);
+        Press("jump", false);
         Assert.Equal(boss.transform.position, mj.move_to);
         Engine.Run(0.5f);
         Assert.True(Player.position.y > 2);

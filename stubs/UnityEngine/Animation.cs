@@ -10,6 +10,10 @@ namespace UnityEngine
         public Dictionary<string, string> triggers = new Dictionary<string, string>();
         public Dictionary<string, float> lengths = new Dictionary<string, float>();
         public Dictionary<string, string> exits = new Dictionary<string, string>();
+        // A bool parameter moves to its state while true, and back to the default state when it drops.
+        public Dictionary<string, string> bools = new Dictionary<string, string>();
+        // A state's clip events: at each pass of that normalized time, the method is sent to the Animator's object.
+        public Dictionary<string, (float at, string method, object arg)[]> events = new Dictionary<string, (float, string, object)[]>();
     }
 
     public class AnimatorOverrideController : RuntimeAnimatorController
@@ -91,7 +95,16 @@ namespace UnityEngine
             Play(Ctl != null && Ctl.triggers.TryGetValue(name, out s) ? s : name);
         }
 
-        public void SetBool(string name, bool value) { bools[name] = value; }
+        public void SetBool(string name, bool value)
+        {
+            bool was = GetBool(name);
+            bools[name] = value;
+            string s;
+            if (was == value || Ctl == null || !Ctl.bools.TryGetValue(name, out s)) return;
+            if (value) Play(s);
+            else if (State == Full(s)) Play(Ctl.defaultState);
+        }
+
         public bool GetBool(string name) { bool v; bools.TryGetValue(name, out v); return v; }
         public void SetFloat(string name, float value) { floats[name] = value; }
         public float GetFloat(string name) { float v; floats.TryGetValue(name, out v); return v; }
@@ -102,7 +115,12 @@ namespace UnityEngine
             float len = 1;
             RuntimeAnimatorController c = Ctl;
             if (c != null && !c.lengths.TryGetValue(s, out len) && !c.lengths.TryGetValue(s.Substring(Layer.Length), out len)) len = 1;
+            float was = time;
             time += dt / len;
+            (float at, string method, object arg)[] evs;
+            if (c != null && c.events.TryGetValue(s.Substring(Layer.Length), out evs))
+                foreach (var e in evs)
+                    if (Math.Floor(was - e.at) < Math.Floor(time - e.at)) gameObject.SendMessage(e.method, e.arg);
             string next;
             if (time >= 1 && c != null && c.exits.TryGetValue(s.Substring(Layer.Length), out next)) Play(next);
         }

@@ -1,6 +1,7 @@
-// Stand-in for UnityEngine's renderers, materials, textures, lights and particle systems (data only, no drawing).
+// Stand-in for UnityEngine's renderers, materials, textures and lights (data only, no drawing), and particle systems (emission and collision events).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -64,19 +65,39 @@ namespace UnityEngine
 
     public sealed class ParticleSystem : Component
     {
-        MinMaxCurve startRotation;
-        bool emissionEnabled = true;
+        MinMaxCurve startRotation, startSpeed = 5, startLifetime = 5;
+        bool loop, emissionEnabled = true;
         MinMaxCurve rateOverTime = 10;
         LayerMask collidesWith;
         [NonSerialized] internal List<KeyValuePair<GameObject, ParticleCollisionEvent>> hits = new List<KeyValuePair<GameObject, ParticleCollisionEvent>>();
+        [NonSerialized] List<(Vector3 at, Vector3 v, float left)> live = new List<(Vector3, Vector3, float)>();
+        [NonSerialized] float due;
 
         public MainModule main { get { return new MainModule(this); } }
         public EmissionModule emission { get { return new EmissionModule(this); } }
         public CollisionModule collision { get { return new CollisionModule(this); } }
 
-        public void AddCollisionEvent(GameObject go, ParticleCollisionEvent e)
+        protected internal override void OnAdded() { Engine.FixedStep += Simulate; }
+
+        // Each physics step a looping system emits along its forward; a particle that meets a collider on a
+        // collidesWith layer ends there, and the system's object gets OnParticleCollision(that object).
+        void Simulate(float dt)
         {
-            hits.Add(new KeyValuePair<GameObject, ParticleCollisionEvent>(go, e));
+            if (destroyed) { Engine.FixedStep -= Simulate; return; }
+            if (!gameObject.activeInHierarchy) return;
+            hits.Clear();
+            if (loop && emissionEnabled)
+                for (due += rateOverTime.constant * dt; due >= 1; due--) live.Add((transform.position, transform.forward * startSpeed.constant, startLifetime.constant));
+            for (int i = live.Count - 1; i >= 0; i--)
+            {
+                var p = live[i];
+                RaycastHit h;
+                if (collidesWith != 0 && Physics.Raycast(p.at, p.v, out h, p.v.magnitude * dt, collidesWith))
+                    hits.Add(new KeyValuePair<GameObject, ParticleCollisionEvent>(h.collider.gameObject, new ParticleCollisionEvent { intersection = h.point, velocity = p.v }));
+                else if (p.left > dt) { live[i] = (p.at + p.v * dt, p.v, p.left - dt); continue; }
+                live.RemoveAt(i);
+            }
+            foreach (var g in hits.Select(h => h.Key).Distinct().ToList()) gameObject.SendMessage("OnParticleCollision", g, SendMessageOptions.DontRequireReceiver);
         }
 
         public struct MinMaxCurve
@@ -93,6 +114,9 @@ namespace UnityEngine
             ParticleSystem ps;
             internal MainModule(ParticleSystem ps) { this.ps = ps; }
             public MinMaxCurve startRotation { get { return ps.startRotation; } set { ps.startRotation = value; } }
+            public MinMaxCurve startSpeed { get { return ps.startSpeed; } set { ps.startSpeed = value; } }
+            public MinMaxCurve startLifetime { get { return ps.startLifetime; } set { ps.startLifetime = value; } }
+            public bool loop { get { return ps.loop; } set { ps.loop = value; } }
         }
 
         public struct EmissionModule
