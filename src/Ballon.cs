@@ -239,7 +239,8 @@ public class Ballon : MonoBehaviour {
     }
 
     public void Pass() {
-
+        follower = false;
+        rig.velocity = velo * Time.deltaTime * speed * boost;
     }
 
     public void secure_collider()

@@ -19,7 +19,7 @@ public class Basic_anim : MonoBehaviour
 
     void Update()
     {
-        if (car == null) return;
+        if (car == null || easy.me.isfinish) return;
         if (can_move)
         {
             Vector3 dir;
@@ -37,7 +37,7 @@ public class Basic_anim : MonoBehaviour
             }
             else
             {
-                dir = Vector3.ClampMagnitude(new Vector3(ETCInput.GetAxis("Horizontal") + Input.GetAxis("Horizontal"), 0, ETCInput.GetAxis("Vertical") + Input.GetAxis("Vertical")), 1);
+                dir = Vector3.ClampMagnitude(new Vector3(Axis("Horizontal"), 0, Axis("Vertical")), 1);
             }
             if (dir.sqrMagnitude > 0.0001f) transform.rotation = Quaternion.LookRotation(dir);
             Vector3 move = dir * speed * (Time.time < boost_end ? 2 : 1);
@@ -45,6 +45,12 @@ public class Basic_anim : MonoBehaviour
             car.Move(move * Time.deltaTime);
         }
         OnGroud = car.isGrounded;
+    }
+
+    static float Axis(string name)
+    {
+        float v = ETCInput.GetAxis(name);
+        return v != 0 ? v : Input.GetAxis(name);
     }
 
     public void lookme(GameObject target)

@@ -51,6 +51,24 @@ public class SportTests
     }
 
     [Fact]
+    public void APassReachesTheTeamMateThePasserFaces()
+    {
+        var s = KickOff();
+        Basic_anim pp = s.pp, mate = C("Blue2");
+        mate.transform.position = new Vector3(-6, 1, -10);
+        pp.transform.position = s.ball.transform.position = new Vector3(-6, 1, 0);
+        Engine.Run(0.05f);
+        Assert.Equal(pp, s.controler);
+        ETCInput.SetButton("pass", true);
+        Engine.Step(1 / 60f);
+        ETCInput.SetButton("pass", false);
+        Assert.Equal(-1, pp.transform.forward.z, 3);
+        Engine.Run(1);
+        Assert.Equal(mate, s.controler);
+        Assert.Equal(mate.gameObject, s.ball.follow);
+    }
+
+    [Fact]
     public void TheOtherTeamTakesTheBallOverAndShootsAtItsGoal()
     {
         var s = KickOff();
@@ -86,6 +104,11 @@ public class SportTests
         Engine.Run(0.2f);
         Assert.True(easy.me.isfinish);
         Assert.Contains("finish Sport Finish", Debug.history);
+        ETCInput.SetAxis("Vertical", 1);
+        var all = Object.FindObjectsOfType<Basic_anim>();
+        var at = System.Array.ConvertAll(all, a => a.transform.position);
+        Engine.Run(1);
+        Assert.Equal(at, System.Array.ConvertAll(all, a => a.transform.position));
         var s = sport.me;
         s.controler = C("Red0");
         s.shoot();
@@ -100,16 +123,17 @@ public class SportTests
         var spot = GameObject.Find("Red1 spawn").transform;
         pp.can_move = bot.can_move = true;
         bot.Target_move = spot.gameObject;
-        ETCInput.SetAxis("Vertical", 1);
+        ETCInput.SetAxis("Vertical", 0.5f);
+        Input.SetAxis("Vertical", 0.5f);
         float z = pp.transform.position.z, d = Vector3.Distance(bot.transform.position, spot.position);
         Engine.Run(1);
         Assert.True(pp.OnGroud);
-        Assert.Equal(5, pp.transform.position.z - z, 1);
+        Assert.Equal(2.5f, pp.transform.position.z - z, 1);
         Assert.Equal(1, pp.transform.forward.z, 3);
         Assert.Equal(d - 5, Vector3.Distance(bot.transform.position, spot.position), 1);
         pp.Set_Boost();
         Engine.Run(0.5f);
-        Assert.Equal(10, pp.transform.position.z - z, 1);
+        Assert.Equal(5, pp.transform.position.z - z, 1);
         pp.lookme(s.equip[0].goal.gameObject);
         Assert.True(pp.transform.forward.x > 0.9f);
     }
