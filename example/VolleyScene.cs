@@ -1,5 +1,6 @@
 // The volley scene, as Unity's scene file would hold it: a net at x = 0, the human's side x > 0, the bots' side x < 0.
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class VolleyScene
 {
@@ -24,6 +25,7 @@ public static class VolleyScene
         var box = new GameObject(name).AddComponent<BoxCollider>();
         box.center = new Vector3(x, 0, 0);
         box.size = new Vector3(30, 10, 30);
+        box.isTrigger = true;
         return box;
     }
 
@@ -36,6 +38,15 @@ public static class VolleyScene
         ground.layer = 8;
         ground.transform.position = new Vector3(0, -0.5f, 0);
         ground.AddComponent<BoxCollider>().size = new Vector3(200, 1, 200);
+        // A ball that lands on a side scores for the other: Goal1 is the human's floor, Goal2 the bots'.
+        foreach (var (tag, x) in new[] { ("Goal1", 500f), ("Goal2", -500f) })
+        {
+            var floor = new GameObject(tag).AddComponent<BoxCollider>();
+            floor.tag = tag;
+            floor.transform.position = new Vector3(x, 0, 0);
+            floor.size = new Vector3(1000, 1, 1000);
+            floor.isTrigger = true;
+        }
 
         var human = Player("Human", new Vector3(30, 0, 0), false);
         var vt = new GameObject("VolleyTeam").AddComponent<VolleyTeam>();
@@ -62,5 +73,17 @@ public static class VolleyScene
         ball.layer = 1 << 8;
         ball.b1 = vt.tt[0].Zone;
         ball.b2 = vt.tt[1].Zone;
+        ball.T1 = new GameObject("T1").AddComponent<Text>();
+        ball.T2 = new GameObject("T2").AddComponent<Text>();
+        ball.T1.text = ball.T2.text = "0";
+        ball.Son_Goal = go.AddComponent<AudioSource>();
+        ball.Image_But = new GameObject("Point");
+        ball.Image_But.SetActive(false);
+        ball.action_resest.AddListener(vt.reset);
+        // Ballon's trigger rules read FootBall_Team.me.ff, and its Reset resets the team: the scene holds a disabled one in play.
+        var ft = new GameObject("FootBall_Team").AddComponent<FootBall_Team>();
+        ft.ff = foot.Runne;
+        ft.ballon = ball;
+        ft.enabled = false;
     }
 }

@@ -185,6 +185,7 @@ public class FootBall_Team : MonoBehaviour
 
     public void but()
     {
+        if (!enabled) return;
         ff = foot.Wait;
 
         foreach (FootBall_Player fPlayer in Foot_Player)

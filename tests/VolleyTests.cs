@@ -67,4 +67,30 @@ public class VolleyTests
         Assert.Equal(9, ball.boost);
         Assert.Equal(50, ball.offset_rotation.y);
     }
+
+    [Fact]
+    public void ABallLeftToFallScoresForTheOtherSideAndGoesBackToTheServer()
+    {
+        Scenes.Load("volley");
+        Random.InitState(3);
+        var vt = Object.FindObjectOfType<VolleyTeam>();
+        var ball = Object.FindObjectOfType<Ballon>();
+        var human = P("Human");
+        for (int i = 0; i < 900 && ball.T2.text != "1"; i++) Engine.Step(1 / 60f);
+        Assert.Equal("1", ball.T2.text);
+        Assert.Equal("0", ball.T1.text);
+        Assert.Equal(new Vector3(30, 4, 0), ball.transform.position);
+        Assert.False(vt.ready);
+        Assert.Equal(human.start_pos, human.transform.position);
+
+        Input.SetMouseButton(0, true);
+        Engine.Step(1 / 60f);
+        Input.SetMouseButton(0, false);
+        Engine.Step(1 / 60f);
+        Assert.Equal(human.gameObject, ball.Last_Player_Shoot);
+        Assert.True(vt.Pos.position.x < 0);
+        Engine.Run(0.5f);
+        Assert.NotEqual(new Vector3(30, 4, 0), ball.transform.position);
+        Assert.Equal(0, Engine.errors);
+    }
 }
