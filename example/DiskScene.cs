@@ -20,13 +20,19 @@ public static class DiskScene
         return p;
     }
 
-    public static void Build()
+    // Ballon's trigger rules read FootBall_Team.me.ff: each ball game's scene holds a disabled one in play.
+    public static FootBall_Team PlayState()
     {
-        MenuScene.Manager();
-        // Ballon's trigger rules read FootBall_Team.me.ff: the scene holds a disabled one in play.
         var ft = new GameObject("FootBall_Team").AddComponent<FootBall_Team>();
         ft.ff = foot.Runne;
         ft.enabled = false;
+        return ft;
+    }
+
+    public static void Build()
+    {
+        MenuScene.Manager();
+        PlayState();
         var human = Player("Human", new Vector3(0, 0, -6), false);
         var bot = Player("Bot", new Vector3(0, 0, 6), true);
         human.botTarget = bot.transform;

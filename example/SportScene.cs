@@ -42,10 +42,7 @@ public static class SportScene
     {
         MenuScene.Manager();
         LevelScene.EndScreen(new GameObject("easy").AddComponent<easy>());
-        // Ballon's trigger rules read FootBall_Team.me.ff: the scene holds a disabled one in play.
-        var ft = new GameObject("FootBall_Team").AddComponent<FootBall_Team>();
-        ft.ff = foot.Runne;
-        ft.enabled = false;
+        DiskScene.PlayState();
         Box("Ground", "Ground", new Vector3(0, -0.5f, 0), new Vector3(80, 1, 60));
         var team1 = Box("Team1", "but", new Vector3(30, 1, 0), new Vector3(4, 4, 8));
         var team2 = Box("Team2", "but", new Vector3(-30, 1, 0), new Vector3(4, 4, 8));

@@ -80,10 +80,7 @@ public static class VolleyScene
         ball.Image_But = new GameObject("Point");
         ball.Image_But.SetActive(false);
         ball.action_resest.AddListener(vt.reset);
-        // Ballon's trigger rules read FootBall_Team.me.ff, and its Reset resets the team: the scene holds a disabled one in play.
-        var ft = new GameObject("FootBall_Team").AddComponent<FootBall_Team>();
-        ft.ff = foot.Runne;
-        ft.ballon = ball;
-        ft.enabled = false;
+        // The play state, whose team Ballon's Reset resets, needs the ball.
+        DiskScene.PlayState().ballon = ball;
     }
 }
