@@ -221,9 +221,9 @@ public static partial class ArenaScene
         e.car = mount.gameObject;
         LevelScene.EndScreen(e);
 
-        // The run's readout (host): where the player and the camera are, and the bots' lives.
+        // The run's readout (host): where the player, the camera and the map camera are, its atka once Shoot is let go, and the bots' lives.
         var hud = Obj("Player at", Vector3.zero, ui.transform).AddComponent<Text>();
-        Engine.FixedStep += dt => hud.text = pl.transform.position + ", camera at " + cam.transform.position;
+        Engine.FixedStep += dt => hud.text = pl.transform.position + ", camera at " + cam.transform.position + ", map at x " + map.transform.position.x + (me.meca.GetBool("atka") ? ", atka" : "");
         var lives = Obj("Lives", Vector3.zero, ui.transform).AddComponent<Text>();
         Engine.FixedStep += dt => lives.text = string.Join(", ", GameObject.FindGameObjectsWithTag("GameController").Select(g => g.name + " " + g.GetComponent<info>().life));
         Interface();

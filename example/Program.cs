@@ -33,7 +33,8 @@ public static class Program
     }
 
     // A name holds that ETC button, as a finger would; Name=value sets that axis; mouse=X,Y puts the pointer;
-    // click=NAME presses that UI element; down and up press and release the left mouse button; tap taps each second.
+    // click=NAME presses that UI element; down=NAME holds it and up=NAME lets it go, or lets go of that ETC button;
+    // down and up press and release the left mouse button; tap taps each second.
     static bool tap;
     static void Apply(string i)
     {
@@ -45,7 +46,9 @@ public static class Program
             var xy = kv[1].Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
             Input.mousePosition = new Vector3(xy[0], xy[1], 0);
         }
-        else if (kv[0] == "click") Click(GameObject.Find(kv[1]));
+        else if (kv[0] == "click") { Press(kv[1], true); Press(kv[1], false); }
+        else if (kv[0] == "down") Press(kv[1], true);
+        else if (kv[0] == "up") { ETCInput.SetButton(kv[1], false); Press(kv[1], false); }
         else if (kv.Length == 2)
         {
             float v = float.Parse(kv[1], CultureInfo.InvariantCulture);
@@ -55,13 +58,18 @@ public static class Program
         else ETCInput.SetButton(i, true);
     }
 
-    // As Unity's event system does: each event goes to the nearest object up the hierarchy that handles it.
-    static void Click(GameObject go)
+    // As Unity's event system does: each event goes to the nearest object up the hierarchy that handles it;
+    // a press sends pointer down, a release pointer up, then click.
+    static void Press(string name, bool down)
     {
+        var go = GameObject.Find(name);
         var data = new PointerEventData(EventSystem.current);
-        Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
-        Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
-        Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
+        if (down) Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+        else
+        {
+            Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
+            Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
+        }
     }
     static void Send<T>(GameObject go, Action<T> send)
     {

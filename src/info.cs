@@ -17,6 +17,8 @@ public class info : MonoBehaviour
         if (life > 0) return;
         life = 0;
         dead = true;
+        // A beaten bot goes, as Ending.autre takes them; LookAt already passes it by while it stands.
+        if (bot) Destroy(transform.root.gameObject, 1);
         if (easy.me != null && easy.me.scriptplayer == this) easy.me.finish("dead");
     }
 

@@ -117,6 +117,20 @@ public class ArenaTests
     }
 
     [Fact]
+    public void TheBossLastLifeTakesThePlayerOutOfCombat()
+    {
+        Load("arena_mijump");
+        Player.position = new Vector3(0, 0, 11);
+        Fighter("Boss").life = 1;
+        Press("jump", true);
+        Press("jump", false);
+        Engine.Run(3);
+        Assert.Null(Go("Boss"));
+        Assert.Single(Debug.history, "GoOutCombat");
+        Assert.False(Player.GetComponent<MyPlayer>().incombat);
+    }
+
+    [Fact]
     public void APickupGives150AndDropsItsParts()
     {
         Load();
