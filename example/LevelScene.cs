@@ -1,4 +1,4 @@
-// The level scene, as Unity's scene file would hold it: the player, checkpoints, a timer, fast_hit runners, managers, ads and the cross promo.
+// The level scene, as Unity's scene file would hold it: the player, checkpoints, a timer, fast_hit runners and their buttons, managers, ads and the cross promo.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
@@ -108,7 +108,11 @@ public static class LevelScene
             r.AddComponent<SkinnedMeshRenderer>();
             r.AddComponent<Animator>();
             r.AddComponent<NavMeshAgent>();
-            r.AddComponent<fast_hit>().mat = mats;
+            var hit = r.AddComponent<fast_hit>();
+            hit.mat = mats;
+            // The scene's buttons on this runner: a new look, a new size.
+            Child(hud, "Look" + i).AddComponent<Button>().onClick.AddListener(() => hit.hitme(2));
+            Child(hud, "Size" + i).AddComponent<Button>().onClick.AddListener(() => hit.hitme(4));
         }
 
         var e = new GameObject("easy").AddComponent<easy>();

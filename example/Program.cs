@@ -34,12 +34,13 @@ public static class Program
 
     // A name holds that ETC button, as a finger would; Name=value sets that axis; mouse=X,Y puts the pointer;
     // click=NAME presses that UI element; down=NAME holds it and up=NAME lets it go, or lets go of that ETC button;
-    // down and up press and release the left mouse button; tap taps each second.
+    // down and up press and release the left mouse button; tap taps each second; seed=N seeds Random.
     static bool tap;
     static void Apply(string i)
     {
         var kv = i.Split('=');
         if (i == "tap") tap = true;
+        else if (kv[0] == "seed") UnityEngine.Random.InitState(int.Parse(kv[1]));
         else if (i == "down" || i == "up") Input.SetMouseButton(0, i == "down");
         else if (kv[0] == "mouse")
         {

@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 public class LevelTests
@@ -116,8 +117,11 @@ public class LevelTests
         Assert.NotNull(Object.FindObjectOfType<Ending>());
     }
 
+    // A press on the scene's button, as the event system sends it.
+    static void Click(string name) { GameObject.Find(name).GetComponent<Button>().OnPointerClick(null); }
+
     [Fact]
-    public void RunnersMatchingInLookAndSizeWinTheLevel()
+    public void RunnersMatchingInLookAndSizeWinTheLevelThroughTheirButtons()
     {
         Scenes.Load("level");
         Random.InitState(3);
@@ -125,14 +129,14 @@ public class LevelTests
         var all = Object.FindObjectsOfType<fast_hit>();
         Assert.All(all, f => Assert.Same(f.mat[f.a], f.skin.material));
         foreach (var f in all) { f.a = 0; f.z = 1; }
-        var last = all[2];
+        var last = GameObject.Find("Runner2").GetComponent<fast_hit>();
         last.a = 1;
         last.z = 2;
-        while (last.a != 0) last.hitme(2);
+        while (last.a != 0) Click("Look2");
         Assert.Same(last.mat[0], last.skin.material);
         Assert.False(easy.me.isfinish);
         int before;
-        do { before = easy.me.score; last.hitme(4); } while (!easy.me.isfinish);
+        do { before = easy.me.score; Click("Size2"); } while (!easy.me.isfinish);
         Assert.Equal(1.5f, last.transform.localScale.x);
         Assert.Equal((before + 40) * 2, easy.me.score);
         Assert.True(easy.me.youwin);
