@@ -39,12 +39,13 @@ public static class VolleyScene
         ground.transform.position = new Vector3(0, -0.5f, 0);
         ground.AddComponent<BoxCollider>().size = new Vector3(200, 1, 200);
         // A ball that lands on a side scores for the other: Goal1 is the human's floor, Goal2 the bots'.
+        // They reach 2 m up: a ball moves up to 1.7 m a physics step, and its path turns back above the ground.
         foreach (var (tag, x) in new[] { ("Goal1", 500f), ("Goal2", -500f) })
         {
             var floor = new GameObject(tag).AddComponent<BoxCollider>();
             floor.tag = tag;
             floor.transform.position = new Vector3(x, 0, 0);
-            floor.size = new Vector3(1000, 1, 1000);
+            floor.size = new Vector3(1000, 4, 1000);
             floor.isTrigger = true;
         }
 
