@@ -81,7 +81,6 @@ public static partial class ArenaScene
         mj.tag = Tagg.GameController;
         mj.transform_pos = pl.transform;
         mj.durer = 1;
-        mj.speed = 0.5f;
         mj.bt_easy = mijump;
         if (!mijump) pl.AddComponent<superjump>();
         pl.AddComponent<mecaenable>();
@@ -144,7 +143,7 @@ public static partial class ArenaScene
         var rock = Obj("Boulder", new Vector3(-10, 1, 5));
         rock.AddComponent<Rigidbody>().useGravity = false;
         rock.AddComponent<SphereCollider>();
-        rock.AddComponent<fastvelocity>().velocity = new Vector3(0, 0, -250);
+        rock.AddComponent<fastvelocity>().velocity = new Vector3(0, 0, -5);
         Source(rock);
         rock.AddComponent<Use>();
         var fl = Obj("Flame", new Vector3(4, 0.5f, 12));
@@ -153,8 +152,6 @@ public static partial class ArenaScene
         var main = ps.main;
         main.loop = true;
         main.startLifetime = 2;
-        var psc = ps.collision;
-        psc.collidesWith = ~0;
         var barrel = Obj("Barrel", new Vector3(4, 0, 9));
         Box(barrel, Vector3.one);
         barrel.AddComponent<Rigidbody>().drag = 2;
@@ -166,6 +163,7 @@ public static partial class ArenaScene
         var rockfix = Obj("Rock", new Vector3(5, 1.5f, -5)).AddComponent<MagicFix>();
         rockfix.transform.rotation = Quaternion.Euler(20, 0, 10);
         rockfix.canBuildLayers = 1 << Ground;
+        rockfix.off = 0.25f;
         Obj("Crate", new Vector3(-5, 0.5f, -5)).AddComponent<fixrotation>();
         var mill = Obj("Mill", new Vector3(0, 3, -8)).AddComponent<fastvelocity>();
         mill.value_rotation = new Vector3(0, 90, 0);

@@ -141,9 +141,9 @@ public class Ballon : MonoBehaviour {
 
                 if (use_Curve)
                 {
-                    segments[i].x += CurveX.Evaluate(0 * i);
-                    segments[i].y += CurveY.Evaluate(0 * i);
-                    segments[i].z += CurveZ.Evaluate(0 * i);
+                    segments[i].x += CurveX.Evaluate((1f / segmentCount) * i);
+                    segments[i].y += CurveY.Evaluate((1f / segmentCount) * i);
+                    segments[i].z += CurveZ.Evaluate((1f / segmentCount) * i);
                     
                 }
 

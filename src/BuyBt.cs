@@ -153,7 +153,7 @@ public class BuyBt : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         }
 
         ss = GameManager.me.incar;
-        if (GameManager.me.car.Count != 0 )
+        if (GameManager.me.car.Count != 0 && ss < GameManager.me.car.Count)
         {
             GameManager.me.car[ss].atk = Mathf.Clamp(GameManager.me.car[ss].atk + bonus.car_atk, 0, 10);
             GameManager.me.car[ss].def = Mathf.Clamp(GameManager.me.car[ss].def + bonus.car_def, 0, 10);

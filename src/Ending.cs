@@ -117,12 +117,12 @@ public class Ending : MonoBehaviour
             GameManager.me.lvl_star[InLevel % GameManager.me.lvl_star.Count]++;
         }
         yield return new WaitForSeconds(wait);
-        Debug.Log("STARTTT " + GameManager.me.lvl_star[InLevel].ToString());
+        Debug.Log("STARTTT " + GameManager.me.lvl_star[InLevel % GameManager.me.lvl_star.Count].ToString());
 
         for (int i = 1; i <= 5; i++)
         {
             yield return new WaitForSeconds(0.15f);
-            if (GameManager.me.lvl_star[InLevel] >= i)
+            if (GameManager.me.lvl_star[InLevel % GameManager.me.lvl_star.Count] >= i)
             {
                 Audio_star.Play();
                 GStar.change(i);
@@ -226,7 +226,9 @@ public class Ending : MonoBehaviour
 
             if (easy.me.youwin == true)
             {
-                easy.me.score += (int)UnityEngine.Random.Range(Random_Bonus.x, Random_Bonus.y);
+                int bonus = (int)UnityEngine.Random.Range(Random_Bonus.x, Random_Bonus.y);
+                easy.me.score += bonus;
+                score += bonus;
                 base_text = "You Win";
                 if (son_win != null)
                 {

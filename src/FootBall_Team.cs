@@ -262,7 +262,7 @@ public class FootBall_Team : MonoBehaviour
         pos_ball.y = 2.35f;
         this.ballon.transform.position = pos_ball;
 
-        Vector3 dir = teamb(0).But.transform.position;
+        Vector3 dir = teamb(int_team + 1).But.transform.position - obj.transform.position;
 
         dir.y = 0;
 
@@ -391,7 +391,6 @@ public class FootBall_Team : MonoBehaviour
     public void simple_shoot(GameObject player)
     {
         Invoke("After_shoot", 1);
-        ff = foot.Runne;
         if (last_camera != null)
         {
             last_camera.SetActive(false);
@@ -404,6 +403,7 @@ public class FootBall_Team : MonoBehaviour
         {
             Set_All(foot.Runne);
         }
+        ff = foot.Runne;
 
         ballon.follow = null;
         this.ballon.Last_Player_Shoot = player.gameObject;
@@ -456,7 +456,7 @@ public class FootBall_Team : MonoBehaviour
 
             Vector3 dir = pos - player.transform.position;
 
-            float distance_du_but = Vector3.Distance(pos, transform.position);
+            float distance_du_but = Vector3.Distance(pos, player.transform.position);
 
             Debug.Log("Shoot distance_du_but" + distance_du_but);
 
@@ -610,7 +610,7 @@ public class FootBall_Team : MonoBehaviour
 
     public Vector3 random_pos_in_bounds(Collider c)
     {
-        Vector3 target = c.transform.position;
+        Vector3 target = Vector3.zero;
 
         Bounds b = c.bounds;
 

@@ -26,7 +26,7 @@ public class Iwant : MonoBehaviour
 
 		if (Check_loot) 
 		{
-			need=Random.Range(0,invo.me.all_food.Count-1);
+			need=Random.Range(0,invo.me.all_food.Count);
 			img.sprite=invo.me.all_food[need].GetComponent<Loot>().icon;
 		} else {
 			if (img != null) {
@@ -46,7 +46,7 @@ public class Iwant : MonoBehaviour
 	{
 		if (Check_loot) 
 		{
-			need=Random.Range(0,invo.me.all_food.Count-1);
+			need=Random.Range(0,invo.me.all_food.Count);
 			img.sprite=invo.me.all_food[need].GetComponent<Loot>().icon;
 			if (gameObject.GetComponentInChildren<ChangeLook> () != null) {
 				gameObject.GetComponentInChildren<ChangeLook>().refresh();

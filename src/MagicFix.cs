@@ -15,8 +15,8 @@ public class MagicFix : MonoBehaviour
 		{
 			//If we hit something, set our rotation to that angle, all at once!
 			transform.rotation = Quaternion.FromToRotation(Vector3.up,hit.normal );
-			//Automatically update our position based on the transform and our offset!
-			transform.position -= transform.up * off;
+			//Automatically update our position based on the hit point and our offset!
+			transform.position = hit.point - transform.up * off;
 
 		}
 	}

@@ -135,7 +135,7 @@ public class MyFuckingCam : MonoBehaviour
         if(Vector3.Distance(transform.position, target.transform.position) > 25)
         {
             
-                transform.position = easy.me.iam.transform.position + new Vector3(0f, 3f, 0f);
+                transform.position = target.transform.position + new Vector3(0f, 3f, 0f);
 
            
             

@@ -19,6 +19,7 @@ public class Parcticule_Collision : MonoBehaviour
 
 	void OnEnable()
 	{
+		ps = GetComponent<ParticleSystem>();
 		if(ps != null){
 			ParticleSystem.CollisionModule collision = ps.collision;
 			collision.collidesWith = layerMask ;

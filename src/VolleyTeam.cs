@@ -59,7 +59,7 @@ public class VolleyTeam : MonoBehaviour
 			ballon.follower = true;
 			if(player.iambot)
 			{
-			if (	player.transform.position.y>5 )
+			if (	player.transform.position.y>5 && player.transform.position.y<=10 )
 			{
 				ballon.boost=5+Random.Range(0,3);
 				ballon.offset_rotation.y=150 - Random.Range(50,100);
@@ -77,7 +77,7 @@ public class VolleyTeam : MonoBehaviour
 			}
 			}else
 			{
-				if (	player.transform.position.y>5 )
+				if (	player.transform.position.y>5 && player.transform.position.y<=10 )
 				{
 					ballon.boost=5+GameManager.me.wood/25;
 					ballon.offset_rotation.y=150 - GameManager.me.wood;
@@ -121,7 +121,7 @@ public class VolleyTeam : MonoBehaviour
 
 	public Vector3 random_pos_in_bounds(Collider c)
 	{
-		Vector3 rndpos = c.transform.position;
+		Vector3 rndpos = Vector3.zero;
 		Bounds bound = c.bounds;
 		Debug.Log (bound.max.x );
 		rndpos.x += UnityEngine.Random.Range (bound.min.x, bound.max.x) ;

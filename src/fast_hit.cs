@@ -54,7 +54,7 @@ public class fast_hit : MonoBehaviour {
     }
 
     public void rand_move(){
-        var move = Random.Range (1, 3);
+        var move = Random.Range (1, 4);
 
             if (move == 1) {
             } else if (move == 2) {

@@ -64,7 +64,7 @@ public class fastvelocity : MonoBehaviour
         transform.Translate(value_transform * d, space);
         transform.Rotate(value_rotation * d, space);
 
-        if (rig != null)          { rig.velocity = velocity * d; }
+        if (rig != null)          { rig.velocity = velocity; }
         if (this.grow) {
 
             mono.min.x = transform.position.x;

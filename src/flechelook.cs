@@ -19,8 +19,9 @@ public class flechelook : MonoBehaviour {
 	}
 
     void check() {
+        if (easy.me.iam == null) return;
         easy.me.objend = easy.me.proche(GameObject.FindGameObjectsWithTag("Finish").ToList(), easy.me.iam.transform.position);
-        na            = easy.me.objend.name;
+        if (easy.me.objend != null) na = easy.me.objend.name;
     }
 
 

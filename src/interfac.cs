@@ -25,13 +25,13 @@ public class interfac : MonoBehaviour {
         for (var i=0; i<op.Count; i++) {
 
             wow = old_target.GetComponentInChildren<work>();
+            op[i].bb.onClick.RemoveAllListeners();
             if (wow.op.Count > i) {
                 var cc = i;
                 
                 
                 Debug.Log(cc+" do "+wow.op[cc].invo.ToString());
                 op[cc].img.sprite = wow.op[cc].img;
-                op[cc].bb.onClick.RemoveAllListeners();
                 op[cc].bb.onClick.AddListener(() => {
                     Debug.Log(cc);
                 });

@@ -65,6 +65,10 @@ public class mijump : MonoBehaviour {
         send_dmg        = true;
         last_time = Time.time;
     }
+    void OnDestroy() {
+        if (t != null) Destroy(t.gameObject);
+    }
+
     public  void after() {
         inair           = false;
         send_dmg        = false;
@@ -72,7 +76,7 @@ public class mijump : MonoBehaviour {
 
     void OnControllerColliderHit(ControllerColliderHit hit)
     {
-        if (last_time > Time.time + .5f) {
+        if (Time.time > last_time + .5f) {
             inair           = false;
         }
         if (send_dmg == false) {
@@ -92,7 +96,7 @@ public class mijump : MonoBehaviour {
         if (inair == true) 
         {
             Vector3 lookPos      = t.transform.position - transform.position;
-            Vector3 velocity2    = lookPos*speed;
+            Vector3 velocity2    = lookPos*speed*Time.deltaTime;
             
             car.Move(velocity2);
             magnitude_y = Mathf.Lerp(magnitude_y, car.velocity.y, .01f);

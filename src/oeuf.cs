@@ -16,7 +16,7 @@ public class oeuf : MonoBehaviour
         anime              = this.gameObject.GetComponentInChildren<Animation>();
         transform.eulerAngles = fix_rot;
         transform.localScale = fix_scale;
-        float scale = Random.Range(1,2);
+        float scale = Random.Range(1f,2f);
         
         transform.localScale = new Vector3(scale, scale, scale);
     }

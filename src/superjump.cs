@@ -40,6 +40,11 @@ public class superjump : MonoBehaviour
         Invoke("after", 0.75f);
     }
 
+    void OnDestroy()
+    {
+        if (Help != null) Destroy(Help);
+    }
+
     void after()
     {
         injump = false;

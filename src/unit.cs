@@ -63,7 +63,7 @@ public class unit : MonoBehaviour {
                 evo.me.bigone[iam]         = gameObject;
                 evo.me.biglife[iam]++;
                 atk         = evo.me.cost_buy[iam];
-                vie = ++evo.me.biglife[iam];
+                vie = evo.me.biglife[iam];
                 def         = evo.me.bigdef[iam];
                
             } else {
@@ -104,7 +104,7 @@ public class unit : MonoBehaviour {
     void checkpos() {
         Vector3 pos = transform.position;
         Vector2 temp = Random.insideUnitCircle * 2.5f;
-        pos += new Vector3(temp.x, temp.y, pos.z);
+        pos += new Vector3(temp.x, temp.y, 0);
         pos = zone.ClosestPointOnBounds(pos);
         
         if (lvl != 4) {
@@ -138,7 +138,7 @@ public class unit : MonoBehaviour {
         
         
         
-        if (canmove || gameObject!= evo.me.Select) {
+        if (canmove && gameObject!= evo.me.Select) {
             transform.position = Vector3.MoveTowards(transform.position, gopos, Time.deltaTime * speed);
         }
         lastpos = transform.position;

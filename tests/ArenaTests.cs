@@ -169,7 +169,12 @@ public class ArenaTests
     {
         Load();
         var rock = Go("Rock").transform;
-        Assert.Equal(0, rock.position.y, 3);
+        Assert.Equal(-0.25f, rock.position.y, 3);
+        rock.gameObject.SetActive(false);
+        rock.gameObject.SetActive(true);
+        Assert.Equal(-0.25f, rock.position.y, 3);
+        Engine.Step(1 / 60f);
+        Assert.Equal(new Vector3(0, 0, -5), Go("Boulder").GetComponent<Rigidbody>().velocity);
         Assert.Equal(0, Vector3.Angle(rock.up, Vector3.up), 1);
         var ys = Enumerable.Range(0, 3).Select(k => Go("Platform" + k).transform.position.y).ToArray();
         Assert.True(ys[0] <= 0 && ys[1] <= ys[0] && ys[2] <= ys[1]);

@@ -100,6 +100,21 @@ public class BuilderTests
     }
 
     [Fact]
+    public void ABoostPaysWhenTheSelectedBuildingHasNoCart()
+    {
+        Load();
+        G.car.RemoveAt(2);
+        Engine.Run(2);
+        Bt("Next").OnPointerDown(null);
+        Engine.Run(1);
+        Bt("Next").OnPointerDown(null);
+        Assert.Equal(2, G.incar);
+        Bt("Boost").OnPointerDown(null);
+        Assert.Equal(23, G.gemme);
+        Assert.True(GameObject.Find("Boosted").activeSelf);
+    }
+
+    [Fact]
     public void AButtonNotReadyUnaffordableOrUsedUpSellsNothing()
     {
         Load();

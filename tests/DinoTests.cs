@@ -94,8 +94,8 @@ public class DinoTests
         var g = Assert.Single(Dinos(4));
         Assert.Equal(g.gameObject, e.bigone[0]);
         Assert.Equal(e.dino_pos[0].transform.position, g.transform.position);
-        Assert.Equal((3, 5, 1), (g.atk, g.vie, g.def));
-        Assert.Equal("5", g.txt_life.text);
+        Assert.Equal((3, 4, 1), (g.atk, g.vie, g.def));
+        Assert.Equal("4", g.txt_life.text);
         Assert.Equal(g.transform.position + new Vector3(0, 1, 0), g.myui.transform.position);
 
         for (int i = 0; i < 2; i++)
@@ -104,10 +104,23 @@ public class DinoTests
             Engine.Run(1.2f);
         }
         Assert.True(e.bigboss.vie <= 0);
-        Assert.Equal(1, g.vie);
+        Assert.Equal(0, g.vie);
         Assert.True(easy.me.youwin && easy.me.isfinish);
         Assert.Contains("finish BOSS", Debug.history);
         Assert.Equal(0, Engine.errors);
+    }
+
+    [Fact]
+    public void AHeldDinoIsNotPulledAway()
+    {
+        var e = Load();
+        var d = Dino(0, 2, new Vector3(0, -1, 0));
+        Engine.Run(2);
+        Assert.True(d.canmove);
+        e.Select = d.gameObject;
+        d.transform.position = new Vector3(3, -2, 0);
+        Engine.Run(0.5f);
+        Assert.Equal(new Vector3(3, -2, 0), d.transform.position);
     }
 
     [Fact]
@@ -122,8 +135,8 @@ public class DinoTests
         Assert.True(h == null);
         Assert.Single(Object.FindObjectsOfType<WorldPositionUI>());
         Assert.Equal(4, g.atk);
-        Assert.Equal(5, g.vie);
-        Assert.Equal(6, e.biglife[1]);
+        Assert.Equal(4, g.vie);
+        Assert.Equal(5, e.biglife[1]);
     }
 
     [Fact]

@@ -43,6 +43,7 @@ public class FootballTests
         ball.follow = me.gameObject;
         Find("Shoot").GetComponent<Button>().OnPointerClick(null);
         Assert.Contains("Shoot " + me.name, Debug.history);
+        Assert.Equal(-61, team.Pos.position.x);
         for (int i = 0; i < 180 && ball.scor1 == 0; i++) Engine.Step(1 / 60f);
         Assert.Equal(1, ball.scor1);
         Assert.Equal("1", ball.T1.text);
@@ -92,6 +93,31 @@ public class FootballTests
         Assert.Equal(foot.Runne, team.ff);
         Assert.Equal("Main Camera", Camera.main.name);
         Assert.Equal(0, Engine.errors);
+    }
+
+    [Fact]
+    public void AShotAfterAGoalSetsEveryoneRunning()
+    {
+        Load();
+        Engine.Run(2f);
+        Exit("Goal2", new Vector3(-61, 1, 0));
+        Assert.Equal(foot.Wait, team.ff);
+        var me = team.select;
+        ball.follow = me.gameObject;
+        Find("Shoot").GetComponent<Button>().OnPointerClick(null);
+        Assert.Contains("Shoot " + me.name, Debug.history);
+        Assert.DoesNotContain(Object.FindObjectsOfType<FootBall_Player>(), p => p.ff == foot.Wait);
+    }
+
+    [Fact]
+    public void ARandomPointFallsInsideAZoneAwayFromTheOrigin()
+    {
+        Load();
+        var zone = team.tt[0].Zone;
+        zone.transform.position = new Vector3(-40, 0, 40);
+        var p = team.random_pos_in_bounds(zone);
+        p.y = zone.bounds.center.y;
+        Assert.True(zone.bounds.Contains(p));
     }
 
     [Fact]

@@ -49,7 +49,7 @@ public class JetskiTests
         ski.engineForce = 5;
         ski.Get_Input();
         Assert.Equal(4.7f, ski.engineForce, 4);
-        Input.SetAxis("Horizontal", 1);
+        Input.SetAxis("Vertical", 1);
         ski.Get_Input();
         Assert.True(ski.engineForce > 4.7f);
     }

@@ -57,8 +57,10 @@ public class LevelTests
         Engine.Run(1.5f);
         Assert.True(end.menu.activeSelf);
         Assert.StartsWith("You Win\nLevel 0\nTime 13:", end.fin_score.text);
-        Assert.EndsWith("\n40\nBest: 0", end.fin_score.text);
-        Assert.Equal((40, 40, 40, 1, 1), (gm.money, gm.gemme, gm.lvl[0], gm.inlevel, gm.ilvl));
+        int won = easy.me.score;
+        Assert.InRange(won, 140, 239);
+        Assert.EndsWith("\n" + won + "\nBest: 0", end.fin_score.text);
+        Assert.Equal((won, won, won, 1, 1), (gm.money, gm.gemme, gm.lvl[0], gm.inlevel, gm.ilvl));
         Assert.Contains("AdMob stand-in: interstitial shown", Debug.history);
         Assert.Equal(0, PlayerPrefs.GetInt("inlevel"));
         Engine.Run(1.3f);
@@ -68,7 +70,22 @@ public class LevelTests
         Assert.Equal("football", SceneManager.GetActiveScene().name);
         gm = GameManager.me;
         Assert.False(easy.me.isfinish);
-        Assert.Equal((40, 40, 40, 1, 1), (gm.money, gm.gemme, gm.lvl[0], gm.inlevel, gm.lvl_star[0]));
+        Assert.Equal((won, won, won, 1, 1), (gm.money, gm.gemme, gm.lvl[0], gm.inlevel, gm.lvl_star[0]));
+        Assert.Equal(0, Engine.errors);
+    }
+
+    [Fact]
+    public void AWonLevelPastTheLastShowsItsStars()
+    {
+        Scenes.Load("level");
+        Engine.Run(1.5f);
+        var gm = GameManager.me;
+        gm.inlevel = gm.lvl_star.Count;
+        easy.me.youwin = true;
+        easy.me.finish("win");
+        Engine.Run(3f);
+        Assert.Contains("STARTTT 1", Debug.history);
+        Assert.Equal(1, gm.lvl_star[0]);
         Assert.Equal(0, Engine.errors);
     }
 

@@ -182,6 +182,13 @@ public class MenuTests
         easy.onboost -= h;
         Assert.Equal(1, w.ido);
         Assert.Equal(1, got);
+
+        var few = new GameObject("few").AddComponent<work>();
+        few.op.Add(new work.option { img = w.op[0].img, invo = work.Do.boost });
+        easy.me.iam = few.gameObject;
+        Engine.Step(1 / 60f);
+        ui.op[2].bb.OnPointerClick(null);
+        Assert.Equal(0, few.ido);
     }
 
     [Fact]

@@ -34,6 +34,12 @@ public class VolleyTests
         Assert.Equal(human.start_pos, human.transform.position);
         Assert.Equal(bot.start_pos, bot.transform.position);
         Assert.Equal(0, Engine.errors);
+
+        var zone = vt.tt[1].Zone;
+        zone.transform.position = new Vector3(-40, 0, 40);
+        var p = vt.random_pos_in_bounds(zone);
+        p.y = zone.bounds.center.y;
+        Assert.True(zone.bounds.Contains(p));
     }
 
     [Fact]

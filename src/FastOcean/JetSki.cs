@@ -234,7 +234,7 @@ namespace FastOcean
             // Throttle eases toward boost.x at rate boost.y and falls toward 0 at rate boost.z.
             // For example, with a 0.02 fixed step and boost.y = 5, each call closes 10% of the
             // remaining gap.
-            if (ETCInput.GetButton("haut") ||   (Input.GetAxis("Horizontal") !=  0 ) )
+            if (ETCInput.GetButton("haut") ||   (Input.GetAxis("Vertical") !=  0 ) )
             {
                 engineForce = Mathf.Lerp(engineForce, boost.x, Time.fixedDeltaTime * boost.y); 
             }
