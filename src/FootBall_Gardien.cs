@@ -119,29 +119,29 @@ public class FootBall_Gardien : MonoBehaviour
 
 	public Vector3 check_jump()
 	{
-		float num = 1000f;
+		float closest = 1000f;
 		Vector3 result = Vector3.zero;
-		Vector3 b = base.transform.position;
+		Vector3 anchor = base.transform.position;
 		// The anchor depends only on iambot, not on where the keeper stands.
 		if (this.iambot)
 		{
-            b = new Vector3(2.5f, 0, 0);
+            anchor = new Vector3(2.5f, 0, 0);
         }
         else
 		{
-			b = new Vector3( -2.5f , 0 , 0); 
+			anchor = new Vector3( -2.5f , 0 , 0); 
 		}
 
 
         Vector3[] segments = this.ballon.segments;
 		for (int i = 0; i < segments.Length; i++)
 		{
-			Vector3 vector = segments[i];
-			float num2 = Vector3.Distance(vector, b);
-			if (num2 < num)
+			Vector3 point = segments[i];
+			float d = Vector3.Distance(point, anchor);
+			if (d < closest)
 			{
-				num = num2;
-				result = vector;
+				closest = d;
+				result = point;
 			}
 		}
 		// With no segments, result stays zero and is clamped to x = -2 for a bot or x = 2 for a
@@ -201,10 +201,10 @@ public class FootBall_Gardien : MonoBehaviour
 			}
 			else if (this.ff == foot.Runne)
 			{
-				float num = Vector3.Distance(this.ballon.transform.position, start_pos);
+				float ball_distance = Vector3.Distance(this.ballon.transform.position, start_pos);
 				// Within 5 units of the start position the keeper chases the ball directly.
 				// Farther out it only tracks along z.
-				if (num < 5f)
+				if (ball_distance < 5f)
 				{
 					Vector3 position = this.ballon.transform.position;
 					position.y = 0f;
@@ -284,18 +284,18 @@ public class FootBall_Gardien : MonoBehaviour
 
 		this.Distance = Vector3.Distance(base.transform.position, this.ballon.transform.position);
 
-		Vector3 a = this.Target.position - base.transform.position;
-		a = a.normalized;
-		float num = Vector3.Distance(this.Target.position, base.transform.position);
-		if (num < 1f)
+		Vector3 dir = this.Target.position - base.transform.position;
+		dir = dir.normalized;
+		float distance_target = Vector3.Distance(this.Target.position, base.transform.position);
+		if (distance_target < 1f)
 		{
 			// Time.deltaTime is part of the speed here. For example, speed 15 with a 0.02 step
 			// gives 0.3 units/s, and a fifth of that within 1 unit of Target.
-			this.rig.velocity = a * Time.deltaTime * this.speed / 5f;
+			this.rig.velocity = dir * Time.deltaTime * this.speed / 5f;
 		}
 		else
 		{
-			this.rig.velocity = a * Time.deltaTime * this.speed;
+			this.rig.velocity = dir * Time.deltaTime * this.speed;
 		}
 		// last_pos starts at the zero vector, so the first measured speed can be large.
 		this.calcul_velocity = (base.transform.position - this.last_pos) / Time.deltaTime;
@@ -310,11 +310,11 @@ public class FootBall_Gardien : MonoBehaviour
 
 	public void TryJump()
 	{
-		Vector3 position = this.ballon.transform.position;
-		Vector3 position2 = base.transform.position;
-		position.y = 0f;
-		position2.y = 0f;
-		this.Distance = Vector3.Distance(position, position2);
+		Vector3 ball_pos = this.ballon.transform.position;
+		Vector3 my_pos = base.transform.position;
+		ball_pos.y = 0f;
+		my_pos.y = 0f;
+		this.Distance = Vector3.Distance(ball_pos, my_pos);
 		// The jump needs a ready team, the ball within 75 horizontal units, and the ball played by
 		// another team. Ontime allows one jump per 1.25 s.
 		if (this.team.ready && this.Distance < 75f)
@@ -327,11 +327,11 @@ public class FootBall_Gardien : MonoBehaviour
 					Debug.Log("TRY JUMMP");
 
 					this.meca.Play("CheerJump");
-					Vector3 vector = this.check_jump();
-					vector.y = 0f;
+					Vector3 pos_jump = this.check_jump();
+					pos_jump.y = 0f;
 					// Tweens Target, not the keeper, onto the ground point nearest the predicted
 					// path. Move then follows Target.
-					this.Target.DOJump(vector, 300f, 1, 0.5f, false);
+					this.Target.DOJump(pos_jump, 300f, 1, 0.5f, false);
 					this.Ontime = true;
 					base.Invoke("after", 1.25f);
 				}
