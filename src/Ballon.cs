@@ -111,8 +111,8 @@ public class Ballon : MonoBehaviour {
         
 
         Vector3 segVelocity = direction * speed * Time.deltaTime;
-        int li = 0;
-        System.Collections.Generic.List<Vector3> ppp = new System.Collections.Generic.List<Vector3>();
+        int hits = 0;
+        System.Collections.Generic.List<Vector3> points = new System.Collections.Generic.List<Vector3>();
 
         Vector3 force = Physics.gravity;
 
@@ -133,7 +133,7 @@ public class Ballon : MonoBehaviour {
             {
                 _HitObject = hit.collider;
                 
-                li++;
+                hits++;
 
                 hit_point = hit.point;
 
@@ -150,8 +150,8 @@ public class Ballon : MonoBehaviour {
                 //anti surtout lol
                 segments[i].y = Mathf.Clamp(segments[i].y, 0.25f, 150);
 
-                if (li <= Max_Collide)
-                    ppp.Add(segments[i]);
+                if (hits <= Max_Collide)
+                    points.Add(segments[i]);
                 
                 segVelocity = segVelocity - force * (segmentScale - hit.distance) / segVelocity.magnitude;
                 segVelocity = Vector3.Reflect(segVelocity, hit.normal);
@@ -173,19 +173,19 @@ public class Ballon : MonoBehaviour {
                 //anti surtout lol
                 segments[i].y = Mathf.Clamp(segments[i].y, 0.25f, 150);
 
-                if (li <= Max_Collide)
-                    ppp.Add(segments[i]);
+                if (hits <= Max_Collide)
+                    points.Add(segments[i]);
             }
         }
 
 
         if (sightLine != null)
         {
-            sightLine.SetVertexCount(ppp.Count);
+            sightLine.SetVertexCount(points.Count);
 
-            for (int i = 0; i < ppp.Count; i++)
+            for (int i = 0; i < points.Count; i++)
             {
-                sightLine.SetPosition(i, ppp[i]);
+                sightLine.SetPosition(i, points[i]);
             }
         }
 

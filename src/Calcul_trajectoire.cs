@@ -38,45 +38,45 @@ public class Calcul_trajectoire : MonoBehaviour
 		this.segments = new Vector3[this.segmentCount];
 		this.segments[0] = base.transform.position;
 		// Time.deltaTime inside FixedUpdate returns the fixed step.
-		Vector3 vector = this.ball.direction * this.Strength * Time.deltaTime;
+		Vector3 segVelocity = this.ball.direction * this.Strength * Time.deltaTime;
 		this._hitObject = null;
-		int num = 0;
-		List<Vector3> list = new List<Vector3>();
+		int hits = 0;
+		List<Vector3> points = new List<Vector3>();
 		for (int i = 1; i < this.segmentCount; i++)
 		{
-			// d is the time a segment takes, so each segment covers about segmentScale. For
-			// example, segmentScale 1 at speed 4 gives d = 0.25. Zero speed gives d = 0, and the
-			// path stays put.
-			float d = (vector.sqrMagnitude != 0f) ? (this.segmentScale / vector.magnitude) : 0f;
+			// segTime is the time a segment takes, so each segment covers about segmentScale. For
+			// example, segmentScale 1 at speed 4 gives segTime = 0.25. Zero speed gives segTime = 0,
+			// and the path stays put.
+			float segTime = (segVelocity.sqrMagnitude != 0f) ? (this.segmentScale / segVelocity.magnitude) : 0f;
 			Vector3 force = Physics.gravity;
 			if (!this.use_gravity)
 			{
 				force = Vector3.zero;
 			}
-			vector += force * d;
-			RaycastHit raycastHit;
-			if (Physics.Raycast(this.segments[i - 1], vector, out raycastHit, this.segmentScale, layer))
+			segVelocity += force * segTime;
+			RaycastHit hit;
+			if (Physics.Raycast(this.segments[i - 1], segVelocity, out hit, this.segmentScale, layer))
 			{
-				this._hitObject = raycastHit.collider;
-				num++;
-				this.segments[i] = this.segments[i - 1] + vector.normalized * raycastHit.distance;
+				this._hitObject = hit.collider;
+				hits++;
+				this.segments[i] = this.segments[i - 1] + segVelocity.normalized * hit.distance;
 				// Points are kept while the hit count has not passed Max_Collide. With 0, the path is
 				// drawn from the player up to the first hit.
-				if (num <= this.Max_Collide)
+				if (hits <= this.Max_Collide)
 				{
-					list.Add(this.segments[i]);
+					points.Add(this.segments[i]);
 				}
 				// Removes the gravity for the part of the segment not travelled before the hit,
 				// then mirrors the velocity off the surface normal.
-				vector -= force * (this.segmentScale - raycastHit.distance) / vector.magnitude;
-				vector = Vector3.Reflect(vector, raycastHit.normal);
+				segVelocity -= force * (this.segmentScale - hit.distance) / segVelocity.magnitude;
+				segVelocity = Vector3.Reflect(segVelocity, hit.normal);
 			}
 			else
 			{
-				this.segments[i] = this.segments[i - 1] + vector * d;
-				if (num <= this.Max_Collide)
+				this.segments[i] = this.segments[i - 1] + segVelocity * segTime;
+				if (hits <= this.Max_Collide)
 				{
-					list.Add(this.segments[i]);
+					points.Add(this.segments[i]);
 				}
 			}
 		}
@@ -87,10 +87,10 @@ public class Calcul_trajectoire : MonoBehaviour
 			green.a = 1f;
 			blue.a = 0f;
 			this.sightLine.SetColors(green, blue);
-			this.sightLine.SetVertexCount(list.Count);
-			for (int j = 0; j < list.Count; j++)
+			this.sightLine.SetVertexCount(points.Count);
+			for (int j = 0; j < points.Count; j++)
 			{
-				this.sightLine.SetPosition(j, list[j]);
+				this.sightLine.SetPosition(j, points[j]);
 			}
 		}
 	}
