@@ -24,7 +24,7 @@ public class Addme : MonoBehaviour
 	{
 		Addme.me = this;
 		// Each scene load requests a fresh interstitial through Load_Add.
-		UnityEngine.SceneManagement.SceneManager.sceneLoaded += new UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode>(this.OnLevelChange);
+		UnityEngine.SceneManagement.SceneManager.sceneLoaded += this.OnLevelChange;
 	}
 
 	public void OnLevelChange(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)

@@ -225,7 +225,7 @@ public class Ballon : MonoBehaviour {
 
         if (Instance_on_Shoot != null)
         {
-            GameObject g1 = Instantiate(Instance_on_Shoot, transform.position, Quaternion.identity);
+            Instantiate(Instance_on_Shoot, transform.position, Quaternion.identity);
         }
 
         action_shoot.Invoke();
@@ -409,7 +409,7 @@ public class Ballon : MonoBehaviour {
 
         if (Other.transform.tag == "Goal1") {
             if (instance_When_Goal != null) {
-                GameObject g = Instantiate(instance_When_Goal, transform.position, transform.rotation) as GameObject;
+                Instantiate(instance_When_Goal, transform.position, transform.rotation);
             }
             scor2++;
             Reset();
@@ -424,7 +424,7 @@ public class Ballon : MonoBehaviour {
 
         if (Other.transform.tag == "Goal2") {
             if (instance_When_Goal != null) {
-                GameObject g = Instantiate(instance_When_Goal, transform.position, transform.rotation) as GameObject;
+                Instantiate(instance_When_Goal, transform.position, transform.rotation);
             }
             scor1++;
             Reset();

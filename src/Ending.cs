@@ -174,7 +174,7 @@ public class Ending : MonoBehaviour
 
             if (easy.me.car!=null)
             {
-                info[] ListInfoChar2 = easy.me.car.GetComponentsInChildren<info>(); ;
+                info[] ListInfoChar2 = easy.me.car.GetComponentsInChildren<info>();
                 foreach (info chars in ListInfoChar2)
                 {
                    chars.dead = false;

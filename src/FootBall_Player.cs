@@ -141,7 +141,7 @@ public class FootBall_Player : MonoBehaviour {
         {
             if (animation.IsName("Base Layer.start")==true)
             {
-                if (animation.normalizedTime > (float)0.5)
+                if (animation.normalizedTime > 0.5f)
                 {
                    
                     ff =foot.Runne;
@@ -159,7 +159,7 @@ public class FootBall_Player : MonoBehaviour {
         {
             if (animation.IsName("Base Layer.Shoot") == true)
             {
-                if (animation.normalizedTime > (float)0.5)
+                if (animation.normalizedTime > 0.5f)
                 {
                     team.simple_shoot(this.gameObject);
                     team.Set_All(foot.Runne);
@@ -191,7 +191,7 @@ public class FootBall_Player : MonoBehaviour {
         {
             if (animation.IsName("Base Layer.SoccerThrow") == true)
             {
-                if (animation.normalizedTime > (float)0.5)
+                if (animation.normalizedTime > 0.5f)
                 {
                     team.passe(this.gameObject);
                     team.Set_All(foot.Runne);
@@ -215,7 +215,7 @@ public class FootBall_Player : MonoBehaviour {
             if (animation.IsName("Base Layer.tacle") == true)
             {
                 boost = 100;
-                if (animation.normalizedTime > (float)0.35 && animation.normalizedTime < 0.65f)
+                if (animation.normalizedTime > 0.35f && animation.normalizedTime < 0.65f)
                 {
                     GameObject kj = easy.me.proche_forward(teamb().obj.ToList(), this.transform);
                     if (kj != null)
@@ -229,7 +229,7 @@ public class FootBall_Player : MonoBehaviour {
                         }
                     }
                 }
-                if (animation.normalizedTime > (float)0.88)
+                if (animation.normalizedTime > 0.88f)
                 {
                     ff = foot.Runne;
                 }
@@ -244,7 +244,7 @@ public class FootBall_Player : MonoBehaviour {
         {
             if (animation.IsName("Base Layer.SoccerTrip") == true)
             {
-                if (animation.normalizedTime > (float)0.77)
+                if (animation.normalizedTime > 0.77f)
                 {
                    ff = foot.Runne;
 

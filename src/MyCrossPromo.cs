@@ -106,8 +106,7 @@ public class MyCrossPromo: MonoBehaviour
 	}
 	public void play()
 	{
-		string url=string.Empty+ id ;
-		Application.OpenURL (url);
+		Application.OpenURL (id);
 	}
 
 	// Update is called once per frame

@@ -94,8 +94,6 @@ public class MyFuckingCam : MonoBehaviour
 
     void Start()
     {
-        distance = distance;
-
         if (use_super == true)
         {
             super_position = GameObject.FindGameObjectsWithTag("Weapon").ToList();

@@ -14,7 +14,7 @@ public class Position_by_level : MonoBehaviour
 	IEnumerator Start () 
 	{
 		Random.InitState (GameManager.me.inlevel);
-		float last_y = 00;
+		float last_y = 0;
 		foreach (GameObject g in obj) 
 		{
 			Vector3 pp=g.transform.position;

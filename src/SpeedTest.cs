@@ -35,7 +35,6 @@ public class SpeedTest : MonoBehaviour
     {
         int aa = (int)this.GetType().GetField(Mtyp.ToString()).GetValue(this);
         this.GetType().GetField(Mtyp.ToString()).SetValue(this, 3);
-        aa = aa;
     }
 
     public void modifie_money_type(ref int value , int modifieur )

@@ -83,7 +83,7 @@ public class btplay : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         }
 
         if (action != -1)
-            easy.me.scriptplayer.meca.SetFloat("random", (float)action);
+            easy.me.scriptplayer.meca.SetFloat("random", action);
 
         if (trig == true)
         {

@@ -226,9 +226,8 @@ public class unit : MonoBehaviour {
 
     public void LevelMe()
     { Debug.Log("LevelMe");
-        var dino = evo.me.create_dino(iam, lvl+1, transform.position);
+        evo.me.create_dino(iam, lvl+1, transform.position);
         Destroy(gameObject);
-        dino.name = dino.name;
     }
 
     public void combine(unit other)
