@@ -65,12 +65,12 @@ public class DiskPlayer : MonoBehaviour
 
 
 
-			Vector3 position = this.ball.transform.position;
-			Vector3 position2 = base.transform.position;
-			position.y = 0f;
-			position2.y = 0f;
+			Vector3 ball_pos = this.ball.transform.position;
+			Vector3 my_pos = base.transform.position;
+			ball_pos.y = 0f;
+			my_pos.y = 0f;
 			// The catch distance is measured on the horizontal plane only.
-			if (Vector3.Distance(position, position2) < 2f)
+			if (Vector3.Distance(ball_pos, my_pos) < 2f)
 			{
                 this.ball.follow = this.follower.gameObject;
 				
@@ -83,9 +83,9 @@ public class DiskPlayer : MonoBehaviour
 				}
 				else if (Input.GetMouseButtonUp(0))
 				{
-					Vector3 position3 = this.botTarget.transform.position;
-					position3.y = 0f;
-					base.transform.LookAt(position3);
+					Vector3 target_pos = this.botTarget.transform.position;
+					target_pos.y = 0f;
+					base.transform.LookAt(target_pos);
 					this.Shoot();
 				}
 			}

@@ -217,14 +217,14 @@ public class FootBall_Player : MonoBehaviour {
                 boost = 100;
                 if (animation.normalizedTime > 0.35f && animation.normalizedTime < 0.65f)
                 {
-                    GameObject kj = easy.me.proche_forward(teamb().obj.ToList(), this.transform);
-                    if (kj != null)
+                    GameObject opponent = easy.me.proche_forward(teamb().obj.ToList(), this.transform);
+                    if (opponent != null)
                     {
-                        if (Vector3.Distance(kj.transform.position, this.transform.position) < 2.5f)
+                        if (Vector3.Distance(opponent.transform.position, this.transform.position) < 2.5f)
                         {
-                            if (kj.GetComponent<FootBall_Player>() != null)
+                            if (opponent.GetComponent<FootBall_Player>() != null)
                             {
-                                kj.GetComponent<FootBall_Player>().ff = foot.down;
+                                opponent.GetComponent<FootBall_Player>().ff = foot.down;
                             }
                         }
                     }
@@ -434,7 +434,7 @@ public class FootBall_Player : MonoBehaviour {
 
     public Vector3 check_jump()
     {
-        float indextest = 1000;
+        float closest = 1000;
         Vector3 trouve = Vector3.zero;
         Vector3 fin = this.transform.position;
         if (iambot)
@@ -449,9 +449,9 @@ public class FootBall_Player : MonoBehaviour {
         foreach (Vector3 i in ballon.segments)
         {
             float d = Vector3.Distance(i, fin);
-            if (d < indextest)
+            if (d < closest)
             {
-                indextest = d;
+                closest = d;
                 trouve = i;
             }
         }

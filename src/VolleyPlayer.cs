@@ -122,12 +122,12 @@ public class VolleyPlayer : MonoBehaviour
     public void TryJump()
     {
         Vector3 ball_pos = ballon.transform.position;
-        Vector3 friend_pos = transform.position;
+        Vector3 my_pos = transform.position;
         ball_pos.y = 0;
        
-        friend_pos.y = 0;
+        my_pos.y = 0;
 
-        Distance = Vector3.Distance(ball_pos, friend_pos);
+        Distance = Vector3.Distance(ball_pos, my_pos);
         if (vteam.ready && Distance < 75 && vteam.WhoPlay.team != team  && vteam.WhoPlay != this)
         {
             if(Ontime == false)
@@ -159,15 +159,15 @@ public class VolleyPlayer : MonoBehaviour
         TryJump();
 
         Vector3 ball_pos = ballon.transform.position;
-        Vector3 friend_pos = transform.position;
-        Distance = Vector3.Distance(ball_pos, friend_pos);
+        Vector3 my_pos = transform.position;
+        Distance = Vector3.Distance(ball_pos, my_pos);
 
         if (iambot == false)
         {
             Controle();
         }
 
-        if (trow==false  && Vector3.Distance(ball_pos, friend_pos) < 21)
+        if (trow==false  && Vector3.Distance(ball_pos, my_pos) < 21)
         {
             if (iambot)
             {

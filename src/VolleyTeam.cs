@@ -93,8 +93,8 @@ public class VolleyTeam : MonoBehaviour
 				}
 			}
 
-			string nn = tt [(player.team + 1) % (tt.Length)].Zone.name;
-			Debug.Log ("Zone Shoot Name"+nn);
+			string zone_name = tt [(player.team + 1) % (tt.Length)].Zone.name;
+			Debug.Log ("Zone Shoot Name"+zone_name);
 			Vector3 rndpos = random_pos_in_bounds (tt [(player.team + 1) % (tt.Length)].Zone);
 			Pos.transform.position = rndpos;
 			ballon.Last_Player_Shoot = player.gameObject;
@@ -141,8 +141,8 @@ public class VolleyTeam : MonoBehaviour
 				}
 			}
 
-			GameObject cc = easy.me.proche (allplayer, ballon.hit_point);
-			cc.GetComponent<VolleyPlayer> ().Target.transform.position = ballon.hit_point;
+			GameObject nearest = easy.me.proche (allplayer, ballon.hit_point);
+			nearest.GetComponent<VolleyPlayer> ().Target.transform.position = ballon.hit_point;
 		}
 	}
 }

@@ -199,14 +199,14 @@ public class sport : MonoBehaviour
 
 
         List<GameObject> obj = equip[controler.team].obj;
-        obj =  ( from EnemyChar in obj
-                where EnemyChar != controler.gameObject
-                select EnemyChar).ToList();
+        obj =  ( from mate in obj
+                where mate != controler.gameObject
+                select mate).ToList();
 
 
-        GameObject Charlie = easy.me.proche(obj, controler.gameObject.transform.position);
-        Debug.Log(Charlie.name + "PASSSSSS" + controler.gameObject.name);
-        Vector3 relativePos = Charlie.transform.position - controler.transform.position;
+        GameObject receiver = easy.me.proche(obj, controler.gameObject.transform.position);
+        Debug.Log(receiver.name + "PASSSSSS" + controler.gameObject.name);
+        Vector3 relativePos = receiver.transform.position - controler.transform.position;
         relativePos.y = 0;
         Quaternion rotation = Quaternion.LookRotation(relativePos);
         controler.transform.rotation = rotation;
@@ -232,20 +232,20 @@ public class sport : MonoBehaviour
 
         son_shoot.Play();
 
-        Transform tt;
+        Transform goal;
 
         if (controler.team == 1)
         {
-            tt = equip[1].goal;
+            goal = equip[1].goal;
 
         }
         else
         {
-            tt = equip[0].goal;
+            goal = equip[0].goal;
 
         }
-        controler.lookme(tt.gameObject);
-        ball.lookat = tt;
+        controler.lookme(goal.gameObject);
+        ball.lookat = goal;
 
         ball.velo = controler.transform.forward * 3;
         ball.Shoot();
