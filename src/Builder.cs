@@ -150,34 +150,34 @@ public class Builder : MonoBehaviour
         RaycastHit hit;
         if ((Physics.Raycast(ray, out hit, Mathf.Infinity, layer)))
         {
-            Vector3 tt = hit.point;
-            Debug.Log(tt.y.ToString());
-            float aa = 100;
+            Vector3 point = hit.point;
+            Debug.Log(point.y.ToString());
+            float distance = 100;
             if (GameObject.FindGameObjectsWithTag("Player").Length != 0)
             {
 
-                GameObject tt2 = easy.me.proche(GameObject.FindGameObjectsWithTag("Player").ToList(), hit.point);
-                if (tt2 != null)
+                GameObject nearest = easy.me.proche(GameObject.FindGameObjectsWithTag("Player").ToList(), hit.point);
+                if (nearest != null)
                 {
-                    aa = Vector3.Distance(tt2.transform.position, hit.point);
-                    if (aa <= mini_distance)
+                    distance = Vector3.Distance(nearest.transform.position, hit.point);
+                    if (distance <= mini_distance)
                     {
-                        easy.me.player = tt2;
+                        easy.me.player = nearest;
                     }
 
                 }
             }
 
-            if (tt.y >= 1.9f && aa >= mini_distance )
+            if (point.y >= 1.9f && distance >= mini_distance )
             {
                 if (GameManager.me.money >= 25)
                 {
                     GameManager.me.money -= 25;
-                    GameObject tt3 = Instantiate(Selection[selec], tt, Quaternion.identity);
-                    tt3.SendMessage("Set_iam", selec, SendMessageOptions.DontRequireReceiver);
+                    GameObject building = Instantiate(Selection[selec], point, Quaternion.identity);
+                    building.SendMessage("Set_iam", selec, SendMessageOptions.DontRequireReceiver);
                     {
-                        GameObject tmd = Instantiate(obj_fx_create, tt, Quaternion.identity);
-                        Destroy(tmd, 5.0f);
+                        GameObject fx = Instantiate(obj_fx_create, point, Quaternion.identity);
+                        Destroy(fx, 5.0f);
                     }
                 }
                 else

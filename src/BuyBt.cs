@@ -89,21 +89,21 @@ public class BuyBt : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
             if ((obj != null) || (pselect != PSelect.nullobj))
             {
-                GameObject sd = null;
-                if (obj == null) { sd = easy.me.Select_Obj(pselect); } else { sd = obj; }
+                GameObject prefab = null;
+                if (obj == null) { prefab = easy.me.Select_Obj(pselect); } else { prefab = obj; }
 
 
                 if (tt != Tagg._null)
                 {
-                    string a = Enum.GetName(typeof(Tagg), tt);
+                    string tag_name = Enum.GetName(typeof(Tagg), tt);
 
-                    GameObject aa = GameObject.FindGameObjectsWithTag(a).Rand();
-                    Vector3 goal = aa.transform.position;
+                    GameObject spot = GameObject.FindGameObjectsWithTag(tag_name).Rand();
+                    Vector3 goal = spot.transform.position;
 
-                    easy.me.Create_new(sd, goal, default(Quaternion), false);
+                    easy.me.Create_new(prefab, goal, default(Quaternion), false);
                     if (destroy_pos)
                     {
-                        Destroy(aa);
+                        Destroy(spot);
                     }
                 }
             }
@@ -140,27 +140,27 @@ public class BuyBt : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
     public void setup()
     {
-        int ss = GameManager.me.inperso;
-        if (GameManager.me.perso.Count != 0 && ss < GameManager.me.perso.Count)
+        int index = GameManager.me.inperso;
+        if (GameManager.me.perso.Count != 0 && index < GameManager.me.perso.Count)
         {
-            GameManager.me.perso[ss].atk = Mathf.Clamp(GameManager.me.perso[ss].atk + bonus.perso_atk, 0, 10);
-            GameManager.me.perso[ss].def = Mathf.Clamp(GameManager.me.perso[ss].def + bonus.perso_def, 0, 10);
-            GameManager.me.perso[ss].speed = Mathf.Clamp(GameManager.me.perso[ss].speed + bonus.perso_speed, 0, 10);
-            GameManager.me.perso[ss].nitro = Mathf.Clamp(GameManager.me.perso[ss].nitro + bonus.perso_nitro, 0, 10);
-            GameManager.me.perso[ss].level = Mathf.Clamp(GameManager.me.perso[ss].level + bonus.perso_level, 0, 10);
-            GameManager.me.perso[ss].best = Mathf.Clamp(GameManager.me.perso[ss].best + bonus.perso_best, 0, 10);
+            GameManager.me.perso[index].atk = Mathf.Clamp(GameManager.me.perso[index].atk + bonus.perso_atk, 0, 10);
+            GameManager.me.perso[index].def = Mathf.Clamp(GameManager.me.perso[index].def + bonus.perso_def, 0, 10);
+            GameManager.me.perso[index].speed = Mathf.Clamp(GameManager.me.perso[index].speed + bonus.perso_speed, 0, 10);
+            GameManager.me.perso[index].nitro = Mathf.Clamp(GameManager.me.perso[index].nitro + bonus.perso_nitro, 0, 10);
+            GameManager.me.perso[index].level = Mathf.Clamp(GameManager.me.perso[index].level + bonus.perso_level, 0, 10);
+            GameManager.me.perso[index].best = Mathf.Clamp(GameManager.me.perso[index].best + bonus.perso_best, 0, 10);
 
         }
 
-        ss = GameManager.me.incar;
-        if (GameManager.me.car.Count != 0 && ss < GameManager.me.car.Count)
+        index = GameManager.me.incar;
+        if (GameManager.me.car.Count != 0 && index < GameManager.me.car.Count)
         {
-            GameManager.me.car[ss].atk = Mathf.Clamp(GameManager.me.car[ss].atk + bonus.car_atk, 0, 10);
-            GameManager.me.car[ss].def = Mathf.Clamp(GameManager.me.car[ss].def + bonus.car_def, 0, 10);
-            GameManager.me.car[ss].speed = Mathf.Clamp(GameManager.me.car[ss].speed + bonus.car_speed, 0, 10);
-            GameManager.me.car[ss].nitro = Mathf.Clamp(GameManager.me.car[ss].nitro + bonus.car_nitro, 0, 10);
-            GameManager.me.car[ss].level = Mathf.Clamp(GameManager.me.car[ss].level + bonus.car_level, 0, 10);
-            GameManager.me.car[ss].best = Mathf.Clamp(GameManager.me.car[ss].best + bonus.car_best, 0, 10);
+            GameManager.me.car[index].atk = Mathf.Clamp(GameManager.me.car[index].atk + bonus.car_atk, 0, 10);
+            GameManager.me.car[index].def = Mathf.Clamp(GameManager.me.car[index].def + bonus.car_def, 0, 10);
+            GameManager.me.car[index].speed = Mathf.Clamp(GameManager.me.car[index].speed + bonus.car_speed, 0, 10);
+            GameManager.me.car[index].nitro = Mathf.Clamp(GameManager.me.car[index].nitro + bonus.car_nitro, 0, 10);
+            GameManager.me.car[index].level = Mathf.Clamp(GameManager.me.car[index].level + bonus.car_level, 0, 10);
+            GameManager.me.car[index].best = Mathf.Clamp(GameManager.me.car[index].best + bonus.car_best, 0, 10);
         }
     }
 

@@ -105,10 +105,10 @@ public class easy : MonoBehaviour
         return null;
     }
 
-    public void Create_new(GameObject prefab, Vector3 pos, Quaternion rot, bool flag)
+    public void Create_new(GameObject prefab, Vector3 pos, Quaternion rot, bool use_rot)
     {
         if (prefab == null) return;
-        Instantiate(prefab, pos, flag ? rot : prefab.transform.rotation);
+        Instantiate(prefab, pos, use_rot ? rot : prefab.transform.rotation);
     }
 
     public IEnumerator doatk(int i)

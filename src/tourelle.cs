@@ -28,8 +28,8 @@ public class tourelle : MonoBehaviour {
            lookme(Target);
         }
 
-        float aa = Vector3.Distance(transform.position, easy.me.player.transform.position);
-        if (aa > 25) Destroy(gameObject);
+        float distance = Vector3.Distance(transform.position, easy.me.player.transform.position);
+        if (distance > 25) Destroy(gameObject);
 
     }
 
