@@ -83,7 +83,7 @@ public class Ending : MonoBehaviour
         if (hide_canvas == true)
         {
             Canva = new List<Canvas>(FindObjectsOfType<Canvas>());
-            Canva = Canva.Where(EnemyChar => EnemyChar.gameObject != this.gameObject).ToList();
+            Canva = Canva.Where(canvas => canvas.gameObject != this.gameObject).ToList();
             foreach (Canvas can in Canva)
             {
                 can.gameObject.SetActive(false);

@@ -152,8 +152,8 @@ public class MyFuckingCam : MonoBehaviour
 
         Quaternion currentRotation = Quaternion.Euler(0, currentRotationAngle, 0);
 
-        Vector3 lol = (target.position + off_target) - currentRotation * Vector3.forward * distance;
-        transform.position = Vector3.Lerp(transform.position, lol, heightDamping * Time.deltaTime);
+        Vector3 wantedPosition = (target.position + off_target) - currentRotation * Vector3.forward * distance;
+        transform.position = Vector3.Lerp(transform.position, wantedPosition, heightDamping * Time.deltaTime);
 
 
         Vector3 pos = new Vector3(transform.position.x, currentHeight, transform.position.z)+off;

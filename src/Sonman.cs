@@ -59,25 +59,25 @@ public class Sonman : MonoBehaviour
 	
 	public void oneshot (sonone so) 
 	{
-		AudioSource aa= null;
+		AudioSource source= null;
 		if (so == sonone.click) {
-			aa = action;
+			source = action;
 		}
 		
 		if (so == sonone.buy) {
-			aa = buy;
+			source = buy;
 		}
 		
 		if (so == sonone.buynot) {
-			aa = buynot;
+			source = buynot;
 		}
 		
 		if (so == sonone.money) {
-			aa = action;
+			source = action;
 		}
 		
-		if (aa != null) {
-			aa.Play ();
+		if (source != null) {
+			source.Play ();
 		}
 		
 	}

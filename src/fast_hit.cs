@@ -90,13 +90,13 @@ public class fast_hit : MonoBehaviour {
         if (!ready) {
             return;
         }
-        fast_hit[] en = FindObjectsOfType<fast_hit> ();
+        fast_hit[] all = FindObjectsOfType<fast_hit> ();
         
         int ka  = 0;
         int kb  = 0;
         int kc  = 0;
         int kz  = 0;
-        foreach (var one in en) {
+        foreach (var one in all) {
             if (one != this) {
                 if (a == one.a) {
                     ka++;
@@ -118,7 +118,7 @@ public class fast_hit : MonoBehaviour {
         easy.me.score+=ka*10;
         int done=0;
         
-        if (ka+1 == en.Length) {
+        if (ka+1 == all.Length) {
             done++;
         }
 
@@ -127,7 +127,7 @@ public class fast_hit : MonoBehaviour {
             done = 0;
         }
 
-        if (kz+1 == en.Length)
+        if (kz+1 == all.Length)
         {
             done++;
         }
@@ -137,7 +137,7 @@ public class fast_hit : MonoBehaviour {
             done = 0;
         }
 
-        Debug.Log(kz + "zz "+en.Length);
+        Debug.Log(kz + "zz "+all.Length);
         if (done == 2)  {
             easy.me.score *= 2;
             easy.me.youwin = true;

@@ -32,10 +32,10 @@ public class flechelook : MonoBehaviour {
 	    {
 	        Vector3 start = rec.eulerAngles;
 
-	        Vector3 screenPoint = easy.me.objend.transform.position;
-	        Vector3 onScreen    = Camera.main.gameObject.transform.InverseTransformPoint(screenPoint);
-	        var     nv          = Mathf.Atan2(onScreen.x, onScreen.z) * Mathf.Rad2Deg;
-	        start.z    = -nv;
+	        Vector3 target_pos = easy.me.objend.transform.position;
+	        Vector3 local_pos  = Camera.main.gameObject.transform.InverseTransformPoint(target_pos);
+	        var     angle      = Mathf.Atan2(local_pos.x, local_pos.z) * Mathf.Rad2Deg;
+	        start.z    = -angle;
 	        rec.eulerAngles = start;
 	        
 

@@ -39,9 +39,9 @@ public class mijump : MonoBehaviour {
     public  void Try_Jump() {
         Debug.Log("Send_Jump");
         if (tag != Tagg.none) {
-            var temp = GameObject.FindGameObjectsWithTag(tag.ToString()).ToList();
-            var one  = easy.me.proche(temp, transform_pos.position);
-            move_to = one.transform.position;
+            var targets = GameObject.FindGameObjectsWithTag(tag.ToString()).ToList();
+            var nearest = easy.me.proche(targets, transform_pos.position);
+            move_to = nearest.transform.position;
         }     
         
 
@@ -96,9 +96,9 @@ public class mijump : MonoBehaviour {
         if (inair == true) 
         {
             Vector3 lookPos      = t.transform.position - transform.position;
-            Vector3 velocity2    = lookPos*speed*Time.deltaTime;
+            Vector3 velocity     = lookPos*speed*Time.deltaTime;
             
-            car.Move(velocity2);
+            car.Move(velocity);
             magnitude_y = Mathf.Lerp(magnitude_y, car.velocity.y, .01f);
         }
         else

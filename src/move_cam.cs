@@ -25,9 +25,9 @@ public class move_cam : MonoBehaviour
         float cam_pos = transform.position.x; // on enregistre la position de la cam
         cam_pos = Mathf.Clamp(cam_pos + easy.me.Drag_vector.x * Time.deltaTime * speed, maxx.x, maxx.y); // clamp le Cam pos
 
-        Vector3 vector = transform.position;
-        vector.x = cam_pos;
-        transform.position = vector;// on maj
+        Vector3 pos = transform.position;
+        pos.x = cam_pos;
+        transform.position = pos;// on maj
     }
 
    

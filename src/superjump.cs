@@ -63,9 +63,9 @@ public class superjump : MonoBehaviour
 
         if (injump)
         {
-            Vector3 tt = Help.transform.position - transform.position;
+            Vector3 dir = Help.transform.position - transform.position;
             transform.LookAt(Help.transform.position);
-            action.car.Move(tt * speed * Time.deltaTime);
+            action.car.Move(dir * speed * Time.deltaTime);
             action.can_move = false;
         }
         else

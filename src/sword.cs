@@ -64,11 +64,11 @@ public class sword : MonoBehaviour
 
             int i = 0;
             all.Clear();
-            foreach (Collider init in targets)
+            foreach (Collider col in targets)
             {
-                if (init.transform.root.GetComponentInChildren<info>() != null)
+                if (col.transform.root.GetComponentInChildren<info>() != null)
                 {
-                    all.Add(init.transform.root.GetComponentInChildren<info>());
+                    all.Add(col.transform.root.GetComponentInChildren<info>());
                 }
             }
             all = all.Distinct().ToList();

@@ -94,15 +94,15 @@ namespace FastOcean
                 // 随尾浪作用
                 if (parTrail != null)
                 {
-                    foreach (ParticleSystem par5 in parTrail)
+                    foreach (ParticleSystem par in parTrail)
                     {
-                        par5.gameObject.layer = FOcean.instance.layerDef.traillayer;
-                        ParticleSystem.MainModule main = par5.main;
+                        par.gameObject.layer = FOcean.instance.layerDef.traillayer;
+                        ParticleSystem.MainModule main = par.main;
                         // startRotation is in radians, hence the Deg2Rad conversion of the yaw.
                         main.startRotation = transform.rotation.eulerAngles.y * Mathf.Deg2Rad ;                         // Wave trailer's position 
 
                         // Control start rotation based on boatForward vector, Auto
-                        ParticleSystem.EmissionModule emiss = par5.emission;
+                        ParticleSystem.EmissionModule emiss = par.emission;
                         // The trail emits only while there is engine force and the environment has
                         // a trailer set.
                         emiss.enabled = (engineForce != 0.0f) && FOcean.instance.envParam.trailer != null;
