@@ -66,7 +66,7 @@ namespace UnityEngine
             float wm = w.magnitude;
             if (wm > maxAngularVelocity && wm > 0) { w = w * (Math.Max(0f, maxAngularVelocity) / wm); wm = w.magnitude; }
             transform.position += v * dt;
-            if (wm > 0) transform.rotation = Quaternion.AngleAxis(wm * dt * 57.29578f, w / wm) * transform.rotation;
+            if (wm > 0) transform.rotation = Quaternion.AngleAxis(wm * dt * Mathf.Rad2Deg, w / wm) * transform.rotation;
         }
     }
 
